@@ -1,0 +1,14 @@
+/// <summary>
+/// TOP is 0, so an unset banner position means the top.
+/// </summary>
+public enum BannerPosition
+{
+    TOP,
+    BOTTOM
+}
+
+public enum BannerType
+{
+    Banner,
+    SmartBanner
+}

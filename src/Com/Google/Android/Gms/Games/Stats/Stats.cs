@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Games.Stats
+{
+	public interface Stats
+	{
+		/// <summary>
+		/// This returns a PendingResult, so the stats arrive later rather than from this call.
+		/// </summary>
+		global::Com.Google.Android.Gms.Common.Api.PendingResult<global::Com.Google.Android.Gms.Games.Stats.Stats_LoadPlayerStatsResultObject> loadPlayerStats(global::Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Ids are numbered from 0 in listed order, so inserting one shifts every later id. Many names
+/// repeat those of other enums, yet the values differ: Player is 66 here but 0 in LegendSymbol, so
+/// an int cast between them lands on another member.
+/// </summary>
+public enum TextIds{About, PrivacyPolicy, Cloud, Save, Load, Login, Game, Register, RemoveAds, CoolGames, TakeALookAtMoreGames, Free, Coins, Install, Successful, Failed, Waiting, Settings, Units, Language, Volume, Graphics, Resolution, Antialiasing, On, Off, Mirror, Notifications, Subscribe, Follow, FollowUs, Us, Main, Front, Back, Damage, Fuel, Select, Jobs, MissionComplete, Statistics, Credits, Points, ParkingQuality, Continue, Service, Repair,YourCoins, Refill, DockingOptions, Auto, Captain, Dock, InfoSOS, Rescue, SpeedBoost, InfoSpeedBoost, Buy, Video, ChangeBoat, InfoChangeBoat, Yes, No, Play, SelectYourHomePort, Legend, Player, DestinationPort, OtherPorts, DestinationOilRig, OtherOilRigs, ShallowWater, Text, Paint, Slot, Apply, Discard, ColorText, Write, TopSpeed, Range, Cargo, Length, Share, GetMoney, CustomizeBoat, Map, Watch, DailyReward, Shop, RestorePurchase, PlayTime, JobsDone, ViewScore, SubmitScore, Level, Achievements, DistanceTraveled, RateOurGame, ItsGreat, NeedsWork, YourProgressWillBeLost, New, SteeringMode, TiltSensitivity, TutorialPause, Resume, ChooseControl, Welcome, GetLicence, TiltCalibrateInfo1, TiltCalibrateInfo2, SetAcceleration, TutorialRadar, Direction, Path, Destination, TutorialSkipTime, TutorialParking, TutorialSideEngines, TutorialAnchor, TutorialBuySpeedboost, TutorialUseSpeedboost, CurrentPosition, Navigation, FastForward, Throttle, Park, Tutorial, TutorialLicense, LicenseAquired, OutOfFuel, EngineFailure, DockAreaCleared, DockArea, MainMenu, TutorialReset, Weight, Flags, IncomeOverview, Finances, PreviousMonth, CurrentMonth, CurrentBalance, Income, Spending, Balance, BuyAllShips, MostPopular, Bonus, SecondInfoChangeBoat, Earnings, SpecialOffers}
+/// <summary>
+/// Body is the only member and therefore the default.
+/// </summary>
+public enum TextPosition { Body }

@@ -1,0 +1,5 @@
+/// <summary>
+/// Twenty-eight entries, numbered 0 to 27. TutorialOpenCrateOnTime is 15 and
+/// TutorialOpenCrateOnTimePopup is 16; the names differ only by suffix.
+/// </summary>
+public enum TutorialTypes { TutorialAccPedalPopup, TutorialForceShiftGearPopup, TutorialShiftGearPopup, TutorialBuyCarsPopup, TutorialRaceFirstTime, TutorialSelectFirstRaceMap, TutorialUpgradePopup, TutorialUpgradeNitroPopup, TutorialBuyNitroFirstUpgradePopup, TutorialBuyNitroSecondUpgradePopup, TutorialRaceSecondTime, TutorialSelectSecondRaceMap, TutorialNitroInGamePopup, TutorialManualShiftInGamePopup, TutorialBlueprintsPopup, TutorialOpenCrateOnTime, TutorialOpenCrateOnTimePopup, TutorialDailyRewardPopup, TutorialClaimDailyRewardPopup, TutorialRatePopup, TutorialOpenUltimateCratePopup, TutorialOpenUltimateCrateOnCoins, TutorialBuyCarTier2, TutorialGiveSomeCoinsPopup, TutorialRememberToOpenBoxFirstPopup, TutorialRememberToOpenBoxSecondPopup, TutorialRememberToOpenBoxOnTimeFirstPopup, TutorialRememberToOpenBoxOnTimeSecondPopup}
