@@ -131,7 +131,7 @@ public class AssetsLoaderManager : Singleton<AssetsLoaderManager> {
     /// popup, the open one closes first and the new one loads in its callback. With neither, it
     /// opens standalone.
     /// </summary>
-    public void Load(string popupName, GenericInterfaceController parent) {
+    public void Load(string popupName, GenericInterfaceController parent = null) {
         if(parent) {
             currentPopup = Instantiate(Resources.Load("Popups/" + popupName)) as GameObject;
             currentPopup.name = popupName.ToString();

@@ -331,7 +331,7 @@ public class BoatVisual : MonoBehaviour
         anchorAnimator.SetTrigger(phase.ToString());
         // Dropping the anchor hides the wake and side spray; lifting it clears the splash and
         // brings them back.
-        if (phase == AnchorPhase.Down)
+        if (phase == AnchorPhase.Drop)
         {
             BoatAnchorChainSound();
             trailMainParticleSystem.gameObject.SetActive(false);
@@ -434,12 +434,12 @@ public class BoatVisual : MonoBehaviour
     }
 
     /// <summary>
-    /// Balanced quality uses the low light set; every other level uses the high set. The unused set
+    /// Low quality uses the low light set; every other level uses the high set. The unused set
     /// is always forced off. activeSelf is checked first so SetActive is not called every frame.
     /// </summary>
     internal void ActivateLights(bool val)
     {
-        if (qualityLevel==QualityLevel.Balanced)
+        if (qualityLevel==QualityLevel.Low)
         {
             if (lightsLow != null && lightsLow.activeSelf != val)
             {

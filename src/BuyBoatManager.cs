@@ -31,7 +31,7 @@ public class BuyBoatManager : MonoBehaviour {
     /// With no visual given, the prefab is spawned only to read its defaults, then selected and
     /// destroyed.
     /// </summary>
-    public void BuyBoat(BoatName boatName, BoatVisual boatVisual) {
+    public void BuyBoat(BoatName boatName, BoatVisual boatVisual = null) {
         GameObject boatObject = null;
         if(boatVisual == null) {
             boatObject = Instantiate(Resources.Load<GameObject>("Boats/Graphics/" + boatName.ToString()));

@@ -489,7 +489,7 @@ public class CustomizeTextInterface : GenericInterfaceController
 
         slotText.text = TextLoaderManager.GetText(TextIds.Text.ToString()) + " " + (intCurrentSlot + 1);
 
-        if (textPosition == TextPosition.Left_Body)
+        if (textPosition == TextPosition.Body)
         {
             HarborManager.Instance.MoveCameraInPosition(CameraPosition.Body);
         }

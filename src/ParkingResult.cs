@@ -1,4 +1,4 @@
 /// <summary>
-/// Correct is 0, so an unset parking result reads as Correct.
+/// PerfectParking is 0, so an unset parking result reads as PerfectParking.
 /// </summary>
-public enum ParkingResult { Correct, OnParking, WrongWay, Outside }
+public enum ParkingResult { PerfectParking, OnParking, WrongWay, Outside }

@@ -5,11 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Constants.PlayerPref;
 
-/// <summary>
-/// Each cloud operation reports Waiting first, then either Success or Fail.
-/// </summary>
-public delegate void CloudOperation(Operation operation, ResultOperation result);
-
 public class PlayFabManager : MonoBehaviour
 {
     public static event CloudOperation onCloudOperation;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PrizeManager
 {
-    public static int GetPrize(float distance, bool fake)
+    public static int GetPrize(float distance, bool fake = false)
     {
         float minFactor = 1;
         float maxFactor = 2;

@@ -95,9 +95,9 @@ public class RadarManager : MonoBehaviour
         BoatTransform = LevelManager.Instance.GetBoatTransform();
         mapTransform = LevelManager.Instance.GetMapTransform();
 
-        // Unless docking is Perfect the limit is marked as already reached, so the proximity event
-        // cannot fire until RemoveDestinationImage clears the flag.
-        if (GameStatus.DockingMode != Accuracy.Perfect)
+        // Once a docking mode is chosen the limit is marked as already reached, so the proximity
+        // event cannot fire until RemoveDestinationImage clears the flag.
+        if (GameStatus.DockingMode != DockingMode.None)
         {
             portLimitReached = true;
         }

@@ -152,7 +152,7 @@ public class SelectMissionPopup : GenericPopup
             // overload of Random.Range never returns max.
             missionInfo.cargo = missionInfo.cargo / 100 * 100;
         }
-        else if (missionInfo.category == BoatCategory.RoRo)
+        else if (missionInfo.category == BoatCategory.Cruise)
         {
             missionInfo.cargo = Random.Range(min, max);
             missionInfo.cargo = missionInfo.cargo / 100 * 100;

@@ -22,7 +22,7 @@ public class WaterManager : MonoBehaviour
         waterMaterial = waterPlane.GetComponent<Renderer>();
         // Only low quality moves the plane and tints the horizon; other qualities keep the plane
         // where it was spawned.
-        if (quality == QualityLevel.LOW)
+        if (quality == QualityLevel.Low)
         {
             updateWaterPosition = true;
             updateWaterHorizonColor = true;

@@ -1,0 +1,268 @@
+// The host: does the Unity player's part and no more. It builds the scenes' objects as the scenes
+// would hold them, steps frames at a fixed rate and turns commands into pointer clicks, values, keys
+// and waits. The tests drive the game through the same class.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    public class Host
+    {
+        public const float FrameTime = 1f / 30f;
+        /// <summary>Game time let run after each command, so that its effects settle.</summary>
+        public float SettleSeconds = 1f;
+        private readonly TextWriter output;
+
+        public bool Quit { get; private set; }
+
+        public Host(TextWriter output)
+        {
+            this.output = output;
+        }
+
+        /// <summary>Builds the MainScene and runs until the first screen is up.</summary>
+        public void Start()
+        {
+            Engine.Reset();
+            Application.quitting -= OnQuit;
+            Application.quitting += OnQuit;
+            Engine.RegisterScene(SceneNames.MainScene.ToString(), BuildMainScene);
+            Engine.RegisterScene(SceneNames.Harbor.ToString(), BuildHarborScene);
+            Engine.LoadSceneNow(SceneNames.MainScene.ToString());
+            Wait(4f);
+        }
+
+        private void OnQuit()
+        {
+            Quit = true;
+        }
+
+        #region Scenes
+        private static GameObject SceneObject(string name, Transform parent = null)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            return go;
+        }
+
+        private static void Activate(GameObject go)
+        {
+            Engine.FillUnsetFields(go);
+            go.SetActive(true);
+        }
+
+        private static void BuildMainScene()
+        {
+            GameObject gameManagerObject = SceneObject("GameManager");
+            GameManager gameManager = gameManagerObject.AddComponent<GameManager>();
+            gameManager.showTitleScreen = true;
+            gameManager.runGameFromStart = true;
+            AllSounds allSounds = gameManagerObject.AddComponent<AllSounds>();
+            allSounds.soundStructure = Enum.GetNames(typeof(SoundNames))
+                .Select(n => new SoundsStructure { soundName = n, soundNameString = n, soundNameAudioClip = new AudioClip { name = n } }).ToList();
+            SceneObject("AudioListener", gameManagerObject.transform).AddComponent<AudioListener>();
+            gameManagerObject.transform.Find("AudioListener").gameObject.SetActive(true);
+
+            foreach (string canvasName in new[] { "InterfaceCanvas", "PopupCanvas" })
+            {
+                GameObject canvas = SceneObject(canvasName);
+                canvas.AddComponent<RectTransform>();
+                canvas.AddComponent<Canvas>();
+                UnityEngine.Object.DontDestroyOnLoad(canvas);
+                Activate(canvas);
+            }
+            Activate(gameManagerObject);
+        }
+
+        private static void BuildHarborScene()
+        {
+            GameObject harbor = SceneObject("HarborManager");
+            harbor.AddComponent<HarborManager>();
+            Activate(harbor);
+        }
+        #endregion
+
+        #region Frames
+        public void Step()
+        {
+            Engine.Step(FrameTime);
+        }
+
+        public void Wait(float seconds)
+        {
+            for (float t = 0f; t < seconds && !Quit; t += FrameTime)
+            {
+                Step();
+            }
+        }
+        #endregion
+
+        #region Commands
+        /// <summary>Runs one command line; unknown commands are reported.</summary>
+        public void Execute(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                return;
+            }
+            string arg = parts.Length > 1 ? parts[1] : null;
+            switch (parts[0])
+            {
+                case "click": Click(arg); break;
+                case "set": Set(arg, parts.Length > 2 ? parts[2] : ""); break;
+                case "key": Key(arg, parts.Length > 2 ? Number(parts[2]) : SettleSeconds); break;
+                case "wait": Wait(Number(arg)); break;
+                case "show": output.Write(Show()); break;
+                case "quit": Quit = true; break;
+                default: output.WriteLine("unknown command: " + line); break;
+            }
+        }
+
+        private static float Number(string text)
+        {
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        private static GameObject OpenPopup()
+        {
+            GameObject popup = GameManager.Instance != null ? GameManager.Instance.AssetsLoader.CurrentPopUp() : null;
+            return popup != null && popup.activeInHierarchy ? popup : null;
+        }
+
+        private static GameObject OpenInterface()
+        {
+            GameObject screen = GameManager.Instance != null ? GameManager.Instance.AssetsLoader.GetCurrentInterface() : null;
+            return screen != null ? screen : null;
+        }
+
+        /// <summary>The object named so under the open popup, else under the open interface.</summary>
+        private static T FindUnder<T>(string name) where T : Component
+        {
+            foreach (GameObject root in new[] { OpenPopup(), OpenInterface() })
+            {
+                T found = root == null ? null : root.GetComponentsInChildren<T>(true).FirstOrDefault(c => (c.name == name || PathOf(c.transform, root) == name) && c.gameObject.activeInHierarchy);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A pointer click through MyButton: down, up, click. A button that the layout lacks is made under the open popup or interface.</summary>
+        public void Click(string name)
+        {
+            MyButton button = FindUnder<MyButton>(name);
+            if (button == null)
+            {
+                Transform existing = FindUnder<Transform>(name);
+                GameObject root = OpenPopup() ?? OpenInterface();
+                if (existing == null && root == null)
+                {
+                    output.WriteLine("no screen to click on");
+                    return;
+                }
+                GameObject target = existing != null ? existing.gameObject : new GameObject(name);
+                if (existing == null)
+                {
+                    target.transform.SetParent(root.transform, false);
+                }
+                button = target.AddComponent<MyButton>();
+            }
+            PointerEventData pointer = new PointerEventData(null) { pointerId = -1 };
+            button.OnPointerDown(pointer);
+            button.OnPointerUp(pointer);
+            button.OnPointerClick(pointer);
+            Wait(SettleSeconds);
+        }
+
+        /// <summary>The value of a slider, scrollbar or input field.</summary>
+        public void Set(string name, string value)
+        {
+            Slider slider = FindUnder<Slider>(name);
+            Scrollbar scrollbar = FindUnder<Scrollbar>(name);
+            InputField input = FindUnder<InputField>(name);
+            if (slider != null)
+            {
+                slider.value = Number(value);
+            }
+            else if (scrollbar != null)
+            {
+                scrollbar.value = Number(value);
+            }
+            else if (input != null)
+            {
+                input.text = value;
+                input.onEndEdit.Invoke(value);
+            }
+            else
+            {
+                output.WriteLine("no slider, scrollbar or input field named " + name);
+                return;
+            }
+            Wait(SettleSeconds);
+        }
+
+        /// <summary>Holds a key while the game runs for the given seconds.</summary>
+        public void Key(string key, float seconds)
+        {
+            KeyCode code = (KeyCode)Enum.Parse(typeof(KeyCode), key, true);
+            Input.SetKey(code, true);
+            Wait(seconds);
+            Input.SetKey(code, false);
+            Step();
+        }
+
+        /// <summary>The open interface and popup: the text of each Text and the value of each slider.</summary>
+        public string Show()
+        {
+            StringBuilder text = new StringBuilder();
+            Describe(text, "interface", OpenInterface());
+            Describe(text, "popup", OpenPopup());
+            return text.ToString();
+        }
+
+        /// <summary>The names from under the root down to the object, joined by '/'.</summary>
+        private static string PathOf(Transform t, GameObject root)
+        {
+            string path = t.name;
+            for (Transform p = t.parent; p != null && p != root.transform; p = p.parent)
+            {
+                path = p.name + "/" + path;
+            }
+            return path;
+        }
+
+        private static void Describe(StringBuilder text, string kind, GameObject root)
+        {
+            if (root == null)
+            {
+                return;
+            }
+            text.AppendLine(kind + " " + root.name);
+            foreach (Component c in root.GetComponentsInChildren<Component>())
+            {
+                if (c is Text label && label.enabled && !string.IsNullOrEmpty(label.text))
+                {
+                    text.AppendLine("  " + PathOf(c.transform, root) + ": " + label.text);
+                }
+                else if (c is Slider slider)
+                {
+                    text.AppendLine("  " + PathOf(c.transform, root) + " = " + slider.value.ToString(CultureInfo.InvariantCulture));
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void TheTitleScreenComesUpInEnglish()
+    {
+        GameRun run = new GameRun();
+
+        string screen = run.Show();
+        Assert.Contains("interface TitleScreenInterface", screen);
+        Assert.Contains("NEW GAME", screen);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EachSettingsRowIsKeptAfterARestart()
+    {
+        GameRun run = new GameRun().Do("click SettingsButton",
+            "click RightArrowUnitsButton", "click RightArrowLanguageButton", "click RightArrowSteeringButton",
+            "click RightArrowGraphicsButton", "click RightArrowResolutionButton",
+            "set volumeStructure/slider 0.25", "set tiltSensivityStructure/slider 0.5");
+        Assert.Contains("languageStructure/title: LANGUE", run.Show());
+        run.Do("click CloseButton");
+
+        run = run.Restart();
+        SettingsManager settings = GameRun.Game.SettingsManager;
+        Assert.Equal(Metrics.Metric, settings.Metric);
+        Assert.Equal(SuportedLanguages.FR, settings.Language);
+        Assert.Equal(InputOptions.Tilt, settings.SelectedInput);
+        Assert.Equal(QualityLevel.High, settings.QualityLevel);
+        Assert.Equal(QualityLevel.High, settings.ResolutionLevel);
+        Assert.Equal(0.25f, settings.SoundVolume);
+        Assert.Equal(0.5f, settings.TiltSensitivity);
+        Assert.Contains("NOUVELLE PARTIE", run.Show());
+    }
+
+    [Fact]
+    public void ClosingTheLastPopupOfAChainGivesTheTitleScreenBack()
+    {
+        GameRun run = new GameRun().Do("click CloudSaveButton", "click SaveGameButton");
+        Assert.Contains("popup SaveLoadCloudPopup", run.Show());
+
+        run.Do("click CloseButton");
+        Assert.DoesNotContain("popup", run.Show());
+
+        run.Do("click AboutButton");
+        Assert.Contains("popup AboutPopup", run.Show());
+        run.Do("key Escape 0.1");
+        Assert.DoesNotContain("popup", run.Show());
+    }
+
+    [Fact]
+    public void ASavedGameReadsBackEncrypted()
+    {
+        GameRun run = new GameRun();
+        GameRun.Game.GameStatus.TotalCoins = 123456;
+        GameRun.Game.GameStatus.SaveGameStatus(true);
+        Assert.DoesNotContain("totalCoins", System.IO.File.ReadAllText(System.IO.Path.Combine(run.DataDir, "Player")));
+
+        run.Restart();
+        Assert.Equal(123456, GameRun.Game.GameStatus.TotalCoins);
+    }
+}
