@@ -34,6 +34,7 @@ namespace GameHost
             Application.quitting += OnQuit;
             Engine.RegisterScene(SceneNames.MainScene.ToString(), BuildMainScene);
             Engine.RegisterScene(SceneNames.Harbor.ToString(), BuildHarborScene);
+            Engine.RegisterScene(SceneNames.Game.ToString(), BuildGameScene);
             Engine.LoadSceneNow(SceneNames.MainScene.ToString());
             Wait(4f);
         }
@@ -73,6 +74,10 @@ namespace GameHost
             SceneObject("AudioListener", gameManagerObject.transform).AddComponent<AudioListener>();
             gameManagerObject.transform.Find("AudioListener").gameObject.SetActive(true);
 
+            GameObject canvasCamera = SceneObject("CanvasCamera");
+            canvasCamera.AddComponent<Camera>();
+            UnityEngine.Object.DontDestroyOnLoad(canvasCamera);
+            Activate(canvasCamera);
             foreach (string canvasName in new[] { "InterfaceCanvas", "PopupCanvas" })
             {
                 GameObject canvas = SceneObject(canvasName);
@@ -89,6 +94,33 @@ namespace GameHost
             GameObject harbor = SceneObject("HarborManager");
             harbor.AddComponent<HarborManager>();
             Activate(harbor);
+        }
+
+        /// <summary>The sea: the map the ports stand on, the level, the weather sounds and the camera.</summary>
+        private static void BuildGameScene()
+        {
+            Activate(SceneObject("WorldMap"));
+
+            GameObject sounds = SceneObject("SoundsEffects");
+            SoundEffectProperties properties = ScriptableObject.CreateInstance<SoundEffectProperties>();
+            properties.soundEffectPops = new[] { new SoundEffectProps { type = SoundEffectType.Thunder, audioClip = new AudioClip { name = "Thunder" } } };
+            SetField(sounds.AddComponent<SoundsEffects>(), "soundsEffect", properties);
+            Activate(sounds);
+
+            GameObject level = SceneObject("LevelManager");
+            SetField(level.AddComponent<LevelManager>(), "buildingsMaterials", new[] { new Material { name = "Buildings" } });
+            level.SetActive(true);
+
+            GameObject camera = SceneObject("GameCamera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            Activate(camera);
+        }
+
+        /// <summary>A serialized private field, as the scene file would set it.</summary>
+        private static void SetField(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
         }
         #endregion
 
@@ -117,15 +149,24 @@ namespace GameHost
                 return;
             }
             string arg = parts.Length > 1 ? parts[1] : null;
-            switch (parts[0])
+            try
             {
-                case "click": Click(arg); break;
-                case "set": Set(arg, parts.Length > 2 ? parts[2] : ""); break;
-                case "key": Key(arg, parts.Length > 2 ? Number(parts[2]) : SettleSeconds); break;
-                case "wait": Wait(Number(arg)); break;
-                case "show": output.Write(Show()); break;
-                case "quit": Quit = true; break;
-                default: output.WriteLine("unknown command: " + line); break;
+                switch (parts[0])
+                {
+                    case "click": Click(arg); break;
+                    case "set": Set(arg, parts.Length > 2 ? parts[2] : ""); break;
+                    case "key": Key(arg, parts.Length > 2 ? Number(parts[2]) : SettleSeconds); break;
+                    case "wait": Wait(Number(arg)); break;
+                    case "show": output.Write(Show()); break;
+                    case "quit": Quit = true; break;
+                    default: output.WriteLine("unknown command: " + line); break;
+                }
+            }
+            catch (Exception e)
+            {
+                // As the player does, an exception in the game's handler is logged and the game goes on.
+                Engine.Errors.Add(e);
+                output.WriteLine("Error: " + e);
             }
         }
 

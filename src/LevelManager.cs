@@ -98,7 +98,7 @@ public class LevelManager : MonoBehaviour
 
     private RadarManager radarManager;
     private SpeedBoostManager speedBoostManager;
-    internal DockingMode dockingMode;
+    internal DockingMode dockingMode { get { return GameStatus.DockingMode; } set { GameStatus.DockingMode = value; } }
     private bool isInteriorCamera;
     private int starNumberFromParking = 0;
 

@@ -101,8 +101,9 @@ namespace UnityEngine
             currentRoot = root;
             try
             {
-                PopulateAll(root, description);
-                foreach (Component c in root.GetComponentsInChildren<Component>(true)) Fill(c, c.gameObject, 0);
+                var json = new Dictionary<Component, JObject>();
+                PopulateAll(root, description, json);
+                foreach (Component c in root.GetComponentsInChildren<Component>(true)) Fill(c, new Owner(c.gameObject), 0, json.TryGetValue(c, out JObject fields) ? fields : null);
             }
             finally { currentRoot = previous; }
             return root;
@@ -130,13 +131,18 @@ namespace UnityEngine
             return go;
         }
 
-        private static void PopulateAll(GameObject go, JObject d)
+        private static void PopulateAll(GameObject go, JObject d, Dictionary<Component, JObject> json)
         {
             if (d["components"] is JObject comps)
                 foreach (JProperty p in comps.Properties())
-                    if (p.Value is JObject fields && fields.Count > 0) Populate(go.GetComponent(FindType(p.Name)), fields, go);
+                    if (p.Value is JObject fields && fields.Count > 0)
+                    {
+                        Component c = go.GetComponent(FindType(p.Name));
+                        json[c] = fields;
+                        Populate(c, fields, go);
+                    }
             if (d["children"] is JArray children)
-                for (int i = 0; i < children.Count; i++) PopulateAll(go.transform.GetChild(i).gameObject, (JObject)children[i]);
+                for (int i = 0; i < children.Count; i++) PopulateAll(go.transform.GetChild(i).gameObject, (JObject)children[i], json);
         }
 
         internal static void Populate(object target, JObject fields, GameObject owner)
@@ -164,6 +170,7 @@ namespace UnityEngine
                     JObject inline = JObject.Load(reader);
                     Object made = typeof(ScriptableObject).IsAssignableFrom(objectType) ? ScriptableObject.CreateInstance(objectType) : Placeholder(objectType, objectType.Name);
                     Populate(made, inline, null);
+                    if (inline["name"] != null) made.name = (string)inline["name"];
                     return made;
                 }
                 string path = (string)reader.Value;
@@ -195,7 +202,7 @@ namespace UnityEngine
         /// The fields of a nested serializable struct or class go under a child named after that field.</summary>
         internal static void Fill(object target, GameObject owner, int depth)
         {
-            Fill(target, owner == null ? null : new Owner(owner), depth);
+            Fill(target, owner == null ? null : new Owner(owner), depth, null);
         }
 
         /// <summary>Where placeholders go: made on first use, so a nested value that needs none adds no object.</summary>
@@ -224,7 +231,8 @@ namespace UnityEngine
 
         private static bool IsNested(Type t) { return !t.IsPrimitive && !t.IsEnum && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !IsEngine(t) && t.IsDefined(typeof(SerializableAttribute), false); }
 
-        private static void Fill(object target, Owner owner, int depth)
+        /// <summary>A field that the description sets to null explicitly stays null, as in a prefab.</summary>
+        private static void Fill(object target, Owner owner, int depth, JObject json)
         {
             if (depth > 3 || target == null) return;
             foreach (FieldInfo f in Engine.SerializedFields(target.GetType()).Where(f => !IsEngine(f.DeclaringType)))
@@ -232,6 +240,8 @@ namespace UnityEngine
                 object value = f.GetValue(target);
                 Type ft = f.FieldType;
                 Owner sub = owner == null ? null : new Owner(owner, f.Name);
+                JToken given = json?[f.Name];
+                if (given != null && given.Type == JTokenType.Null) continue;
                 if (value == null || value is Object o && !o)
                 {
                     if (ft == typeof(string)) f.SetValue(target, "");
@@ -242,7 +252,7 @@ namespace UnityEngine
                     {
                         object made = Activator.CreateInstance(ft);
                         f.SetValue(target, made);
-                        if (!IsEngine(ft)) Fill(made, sub, depth + 1);
+                        if (!IsEngine(ft)) Fill(made, sub, depth + 1, null);
                     }
                 }
                 else if (value is IList list && !(value is Object))
@@ -251,13 +261,13 @@ namespace UnityEngine
                     {
                         object item = list[i];
                         if (item == null || !IsNested(item.GetType())) continue;
-                        Fill(item, owner == null ? null : new Owner(owner, f.Name + i), depth + 1);
+                        Fill(item, owner == null ? null : new Owner(owner, f.Name + i), depth + 1, (given as JArray)?[i] as JObject);
                         if (item.GetType().IsValueType) list[i] = item;
                     }
                 }
                 else if (IsNested(ft))
                 {
-                    Fill(value, sub, depth + 1);
+                    Fill(value, sub, depth + 1, given as JObject);
                     if (ft.IsValueType) f.SetValue(target, value);
                 }
             }
@@ -271,7 +281,7 @@ namespace UnityEngine
             {
                 ScriptableObject so = ScriptableObject.CreateInstance(type.IsAbstract ? Concrete(type) : type);
                 so.name = name;
-                Fill(so, (Owner)null, depth + 1);
+                Fill(so, (Owner)null, depth + 1, null);
                 return so;
             }
             if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return Placeholder(type, name);
@@ -282,7 +292,7 @@ namespace UnityEngine
             if (c == null)
             {
                 c = child.AddComponent(type.IsAbstract ? Concrete(type) : type);
-                Fill(c, new Owner(child), depth + 1);
+                Fill(c, new Owner(child), depth + 1, null);
             }
             return c;
         }
