@@ -187,40 +187,40 @@ namespace GameHost
             return screen != null ? screen : null;
         }
 
-        /// <summary>The object named so under the open popup, else under the open interface.</summary>
-        private static T FindUnder<T>(string name) where T : Component
+        /// <summary>The screen that takes input: the open popup, which covers the interface, else the open interface.</summary>
+        private static GameObject OpenScreen()
         {
-            foreach (GameObject root in new[] { OpenPopup(), OpenInterface() })
-            {
-                T found = root == null ? null : root.GetComponentsInChildren<T>(true).FirstOrDefault(c => (c.name == name || PathOf(c.transform, root) == name) && c.gameObject.activeInHierarchy);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return OpenPopup() ?? OpenInterface();
         }
 
-        /// <summary>A pointer click through MyButton: down, up, click. A button that the layout lacks is made under the open popup or interface.</summary>
+        /// <summary>The object of that name, or path under the screen, on the open screen (hidden ones too).</summary>
+        private static T FindUnder<T>(string name) where T : Component
+        {
+            GameObject root = OpenScreen();
+            return root == null ? null : root.GetComponentsInChildren<T>(true).FirstOrDefault(c => c.name == name || PathOf(c.transform, root) == name);
+        }
+
+        /// <summary>A pointer click through MyButton: down, up, click. A button that the layout lacks is made on the open screen.</summary>
         public void Click(string name)
         {
-            MyButton button = FindUnder<MyButton>(name);
-            if (button == null)
+            GameObject root = OpenScreen();
+            if (root == null)
             {
-                Transform existing = FindUnder<Transform>(name);
-                GameObject root = OpenPopup() ?? OpenInterface();
-                if (existing == null && root == null)
-                {
-                    output.WriteLine("no screen to click on");
-                    return;
-                }
-                GameObject target = existing != null ? existing.gameObject : new GameObject(name);
-                if (existing == null)
-                {
-                    target.transform.SetParent(root.transform, false);
-                }
-                button = target.AddComponent<MyButton>();
+                output.WriteLine("no screen to click on");
+                return;
             }
+            Transform target = FindUnder<Transform>(name);
+            if (target != null && !target.gameObject.activeInHierarchy)
+            {
+                output.WriteLine(name + " is hidden");
+                return;
+            }
+            if (target == null)
+            {
+                target = new GameObject(name).transform;
+                target.SetParent(root.transform, false);
+            }
+            MyButton button = target.GetComponent<MyButton>() ?? target.gameObject.AddComponent<MyButton>();
             PointerEventData pointer = new PointerEventData(null) { pointerId = -1 };
             button.OnPointerDown(pointer);
             button.OnPointerUp(pointer);
@@ -228,13 +228,19 @@ namespace GameHost
             Wait(SettleSeconds);
         }
 
-        /// <summary>The value of a slider, scrollbar or input field.</summary>
+        /// <summary>The value of a slider, scrollbar, input field or colour picker (#RRGGBB).</summary>
         public void Set(string name, string value)
         {
             Slider slider = FindUnder<Slider>(name);
             Scrollbar scrollbar = FindUnder<Scrollbar>(name);
             InputField input = FindUnder<InputField>(name);
-            if (slider != null)
+            uCPf.ColorPicker picker = FindUnder<uCPf.ColorPicker>(name);
+            if (picker != null)
+            {
+                int rgb = Convert.ToInt32(value.TrimStart('#'), 16);
+                picker.color = new Color(((rgb >> 16) & 255) / 255f, ((rgb >> 8) & 255) / 255f, (rgb & 255) / 255f);
+            }
+            else if (slider != null)
             {
                 slider.value = Number(value);
             }
@@ -249,7 +255,7 @@ namespace GameHost
             }
             else
             {
-                output.WriteLine("no slider, scrollbar or input field named " + name);
+                output.WriteLine("no slider, scrollbar, input field or colour picker named " + name);
                 return;
             }
             Wait(SettleSeconds);
