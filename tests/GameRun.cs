@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using GameHost;
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Starts the game through the host with a save folder of its own, as a player would.
@@ -42,4 +43,22 @@ public sealed class GameRun
     }
 
     public static GameManager Game { get { return GameManager.Instance; } }
+
+    /// <summary>A new game from the title screen's map at the port, with the tutorials already seen.</summary>
+    public static GameRun AtSea(string port = "Bari", InputOptions input = InputOptions.Arrows)
+    {
+        GameRun run = new GameRun().Do("click NewGameButton");
+        foreach (ShowOneTime item in Enum.GetValues(typeof(ShowOneTime)))
+        {
+            Game.GameStatus.MarkAsSeen(item);
+        }
+        Game.SettingsManager.SelectedInput = input;
+        return run.Do("click " + port, "wait 3");
+    }
+
+    /// <summary>Sails ahead from the start into the port's job board and takes its first job.</summary>
+    public GameRun TakeFirstJob()
+    {
+        return Do("set Engines/MainEngine 1", "wait 30", "click PortButton", "set Engines/MainEngine 0", "wait 2");
+    }
 }
