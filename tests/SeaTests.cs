@@ -137,4 +137,57 @@ public class SeaTests
         Assert.True((6 + Status.GameTime.TotalHours) % 24 > 20.5, "hour " + (6 + Status.GameTime.TotalHours) % 24);
         Assert.True(sun.color.r + sun.color.g + sun.color.b < day / 2f, "day " + day + " night " + (sun.color.r + sun.color.g + sun.color.b));
     }
+
+    /// <summary>Puts the boat in the harbour 20 units before the spot, facing it from the harbour entrance, and sails in slowly.</summary>
+    private static void SailInto(GameRun run, string spot)
+    {
+        Transform target = GameObject.Find(spot).transform;
+        Vector3 along = (target.position - GameObject.Find("Bari_SelectMissionSpot").transform.position).normalized;
+        Boat.position = target.position - along * 20f;
+        Boat.rotation = Quaternion.LookRotation(along);
+        run.Do("set Engines/MainEngine 0.5", "wait 20", "set Engines/MainEngine 0");
+    }
+
+    [Fact]
+    public void TheRefuelPointSellsFuel()
+    {
+        GameRun run = GameRun.AtSea();
+        Status.TotalCoins = 100000;
+        FuelManager.Instance.Fuel = 400;
+        SailInto(run, "Bari_FuelSpot");
+        Assert.Contains("popup RefuelPopup", run.Show());
+
+        run.Do("click RefuelButton");
+        Assert.Equal(FuelManager.Instance.MaxFuel, FuelManager.Instance.Fuel, 0);
+        Assert.True(Status.TotalCoins < 100000);
+    }
+
+    [Fact]
+    public void TheRepairPointRepairsTheHull()
+    {
+        GameRun run = GameRun.AtSea();
+        Status.TotalCoins = 1000000;
+        DamageManager.Instance.Life = 40;
+        SailInto(run, "Bari_RepairSpot");
+        Assert.Contains("popup RepairPopup", run.Show());
+
+        run.Do("click RepairButton");
+        Assert.Equal(DamageManager.Instance.MaxLife, DamageManager.Instance.Life, 0);
+        Assert.True(Status.TotalCoins < 1000000);
+    }
+
+    [Fact]
+    public void AnSOSTowsABoatOutOfFuelToTheNearestPort()
+    {
+        GameRun run = GameRun.AtSea().TakeFirstJob().Do("set Engines/MainEngine 1", "wait 20");
+        Status.TotalCoins = 60000;
+        FuelManager.Instance.Fuel = 0.5f;
+        run.Do("wait 5");
+        Assert.Contains("OUT OF FUEL", run.Show());
+
+        run.Do("click MessageBox/SosButton", "click SOSButton", "wait 2");
+        Assert.Equal(10000, Status.TotalCoins);
+        Assert.True(FuelManager.Instance.Fuel > 0.5f);
+        Assert.True(DistanceTo(Status.GetCurrentPort()) < 300f);
+    }
 }
