@@ -154,6 +154,7 @@ namespace GameHost
                 switch (parts[0])
                 {
                     case "click": Click(arg); break;
+                    case "hold": Press(arg, parts.Length > 2 ? Number(parts[2]) : SettleSeconds); break;
                     case "set": Set(arg, parts.Length > 2 ? parts[2] : ""); break;
                     case "key": Key(arg, parts.Length > 2 ? Number(parts[2]) : SettleSeconds); break;
                     case "wait": Wait(Number(arg)); break;
@@ -193,15 +194,25 @@ namespace GameHost
             return OpenPopup() ?? OpenInterface();
         }
 
-        /// <summary>The object of that name, or path under the screen, on the open screen (hidden ones too).</summary>
+        /// <summary>The object of that name, or path under the screen, on the open screen (hidden ones too);
+        /// NAME#N is the N-th of several of that name.</summary>
         private static T FindUnder<T>(string name) where T : Component
         {
             GameObject root = OpenScreen();
-            return root == null ? null : root.GetComponentsInChildren<T>(true).FirstOrDefault(c => c.name == name || PathOf(c.transform, root) == name);
+            int mark = name.LastIndexOf('#');
+            int index = mark > 0 ? int.Parse(name.Substring(mark + 1)) - 1 : 0;
+            name = mark > 0 ? name.Substring(0, mark) : name;
+            return root == null ? null : root.GetComponentsInChildren<T>(true).Where(c => c.name == name || PathOf(c.transform, root) == name).Skip(index).FirstOrDefault();
         }
 
         /// <summary>A pointer click through MyButton: down, up, click. A button that the layout lacks is made on the open screen.</summary>
         public void Click(string name)
+        {
+            Press(name, 0f);
+        }
+
+        /// <summary>A pointer held on the button while the game runs that long, then let go over it: down, up, click.</summary>
+        public void Press(string name, float seconds)
         {
             GameObject root = OpenScreen();
             if (root == null)
@@ -223,6 +234,7 @@ namespace GameHost
             MyButton button = target.GetComponent<MyButton>() ?? target.gameObject.AddComponent<MyButton>();
             PointerEventData pointer = new PointerEventData(null) { pointerId = -1 };
             button.OnPointerDown(pointer);
+            Wait(seconds);
             button.OnPointerUp(pointer);
             button.OnPointerClick(pointer);
             Wait(SettleSeconds);

@@ -317,9 +317,8 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	void ApplyColorChanges() {
 		DisableButtons (false);
 
-		// Stores the working list itself, not a copy; UpdateDefaultColors builds a new list on the
-		// next revert, so later edits do not change the saved one.
-		boatUpgradeVisual.bodyColor = defaultBodyColorList;
+		// Stores a copy, so later edits of the working list stay unpaid until the next Apply.
+		boatUpgradeVisual.bodyColor = new List<CustomColor> (defaultBodyColorList);
 
 		GameStatus.SetMyBoatVisualUpgrade (boatUpgradeVisual);
 		GameStatus.SaveGameStatus(false);

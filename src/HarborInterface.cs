@@ -341,4 +341,10 @@ public class HarborInterface : GenericInterfaceController
     }
 
     #endregion OnPopupWasClosed_Functions
+
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        onCanWatchRewardedVideo -= DailyRewardPopup_onCanWatchRewardedVideo;
+    }
 }
