@@ -7,7 +7,7 @@ public class TutorialTests
     private static GameStatusTracker Status { get { return GameRun.Game.GameStatus; } }
     private static Transform Boat { get { return LevelManager.Instance.GetBoatTransform(); } }
 
-    /// <summary>Clicks the command and checks that the popup named opened, and that its step is marked seen.</summary>
+    /// <summary>Runs the commands, then checks that the named popup is open and that its step is marked seen.</summary>
     private static void Step(GameRun run, string popup, ShowOneTime? seen, params string[] commands)
     {
         run.Do(commands);

@@ -4,6 +4,5 @@ namespace UnityEngine.Audio
     public class AudioMixer : Object { }
     public class AudioMixerGroup : Object
     {
-        public AudioMixer audioMixer;
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal abstract bool Overlaps(Vector3 point, float radius);
         internal abstract bool Intersect(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal);
     }
@@ -95,7 +94,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = ~0;
 
         private static Collider[] Candidates(int layerMask)
         {
@@ -133,8 +131,6 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float maxAngularVelocity = 7f;
         public float mass = 1f;
-        public bool isKinematic;
-        public bool useGravity = true;
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Impulse ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.fixedDeltaTime / mass; }
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += transform.TransformDirection(torque); }

@@ -357,6 +357,5 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) { return obj == null ? "" : JsonConvert.SerializeObject(obj, Settings(prettyPrint)); }
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, Settings(false)); }
         public static object FromJson(string json, Type type) { return JsonConvert.DeserializeObject(json, type, Settings(false)); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, Settings(false)); }
     }
 }

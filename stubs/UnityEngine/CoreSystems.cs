@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
@@ -118,7 +117,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
@@ -138,7 +136,6 @@ namespace UnityEngine
             "PropsSmall", "PropsMedium", "PropsLarge", "NonReflectedSmall", "NonReflectedMedium", "NonReflectedLarge" };
         public int value;
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
@@ -167,7 +164,6 @@ namespace UnityEngine
     {
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
@@ -180,8 +176,6 @@ namespace UnityEngine.SceneManagement
         private readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
         public string name { get { return sceneName; } }
-        public bool IsValid() { return sceneName != null; }
-        public bool isLoaded { get { return sceneName != null; } }
     }
 
     public static class SceneManager
@@ -189,7 +183,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
         /// <summary>Unloads and builds at the start of the next frame, then raises sceneLoaded.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Engine.QueueScene(sceneName, mode); }
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
         internal static void RaiseSceneLoaded(Scene scene, LoadSceneMode mode)
         {
             if (sceneLoaded == null) return;

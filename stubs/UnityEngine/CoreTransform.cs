@@ -54,7 +54,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -73,16 +72,12 @@ namespace UnityEngine
             }
             if (!gameObject.isAsset && wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
         }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;
             parentTransform.children.Remove(this);
             parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null, true); }
 
         /// <summary>A child by name, or by a path of names separated by '/'.</summary>
         public Transform Find(string path)

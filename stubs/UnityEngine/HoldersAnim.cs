@@ -52,23 +52,14 @@ namespace UnityEngine
         [NonSerialized] private List<StateMachineBehaviour> behaviourObjects;
 
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 
         public void Play(string stateName)
         {
             Enter(states.FirstOrDefault(s => s.name == stateName) ?? new AnimatorState { name = stateName });
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return current == null ? default(AnimatorStateInfo) : Info();
-        }
 
         private AnimatorStateInfo Info()
         {
@@ -122,7 +113,7 @@ namespace UnityEngine
 
     public struct SoftJointLimit
     {
-        public float limit, bounciness, contactDistance;
+        public float limit;
     }
 
     public class ConfigurableJoint : Component

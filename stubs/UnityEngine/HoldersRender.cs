@@ -127,7 +127,6 @@ namespace UnityEngine
             get { return positions.Length; }
             set { Vector3[] p = positions; Array.Resize(ref p, Math.Max(0, value)); positions = p; }
         }
-        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
         public Vector3 GetPosition(int index) { return positions[index]; }
         /// <summary>Sets as many points as fit in positionCount, as Unity does.</summary>
         public void SetPositions(Vector3[] points)
@@ -241,7 +240,6 @@ namespace UnityEngine
             cullingMask = other.cullingMask; clearFlags = other.clearFlags; backgroundColor = other.backgroundColor;
             targetTexture = other.targetTexture;
         }
-        public void Render() { }
         public void RenderWithShader(Shader shader, string replacementTag) { }
 
         /// <summary>Half extents of the view at distance 1 (perspective) or at any distance (orthographic).</summary>
@@ -259,24 +257,11 @@ namespace UnityEngine
             float scale = orthographic ? 1f : (Math.Abs(local.z) < 1e-6f ? 1e6f : 1f / local.z);
             return new Vector3(0.5f + 0.5f * local.x * scale / half.x, 0.5f + 0.5f * local.y * scale / half.y, local.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            Vector2 half = HalfExtents();
-            float scale = orthographic ? 1f : position.z;
-            Vector3 local = new Vector3((position.x * 2f - 1f) * half.x * scale, (position.y * 2f - 1f) * half.y * scale, position.z);
-            return transform.position + transform.rotation * local;
-        }
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
             return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
-        }
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z); }
     }
 
     /// <summary>The particle system's settings; the modules are views onto it, so setting through a copy sticks.</summary>
@@ -325,7 +310,6 @@ namespace UnityEngine
 
     public class Terrain : Behaviour
     {
-        public TerrainData terrainData;
         public float detailObjectDistance = 80f;
         public bool collectDetailPatches = true;
         public float heightmapPixelError = 5f;

@@ -98,7 +98,6 @@ namespace UnityEngine
         public void Normalize() { this = Normalize(this); }
 
         public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
-        public static float Magnitude(Vector3 v) { return v.magnitude; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -117,12 +116,6 @@ namespace UnityEngine
         {
             return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
         }
-        public static Vector3 Project(Vector3 v, Vector3 onNormal)
-        {
-            float s = Dot(onNormal, onNormal);
-            return s < 1e-15f ? zero : onNormal * (Dot(v, onNormal) / s);
-        }
-        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) { return v - Project(v, planeNormal); }
         /// <summary>Unsigned angle in degrees, 0..180.</summary>
         public static float Angle(Vector3 from, Vector3 to)
         {
@@ -329,7 +322,6 @@ namespace UnityEngine
             if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
             return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             a = Normalize(a); b = Normalize(b);
@@ -407,45 +399,24 @@ namespace UnityEngine
         public static float Log10(float f) { return (float)Math.Log10(f); }
 
         public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         /// <summary>Halves round to the even integer, as in Unity (2.5 gives 2).</summary>
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
-        public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
-        public static float SmoothStep(float from, float to, float t)
-        {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
-        }
         public static float MoveTowards(float current, float target, float maxDelta)
         {
             return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
         }
         /// <summary>t wrapped into 0..length.</summary>
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
         /// <summary>Shortest difference between two angles in degrees, -180..180.</summary>
         public static float DeltaAngle(float current, float target)
         {
             float d = Repeat(target - current, 360f);
             return d > 180f ? d - 360f : d;
-        }
-        public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
-        public static float MoveTowardsAngle(float current, float target, float maxDelta)
-        {
-            float d = DeltaAngle(current, target);
-            return -maxDelta < d && d < maxDelta ? target : MoveTowards(current, current + d, maxDelta);
         }
 
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
@@ -489,12 +460,7 @@ namespace UnityEngine
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return gray; } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return x + (y - x) * t; }
@@ -532,11 +498,6 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        public static string ToHtmlStringRGB(Color c)
-        {
-            Color32 k = c;
-            return string.Format("{0:X2}{1:X2}{2:X2}", k.r, k.g, k.b);
-        }
         public static string ToHtmlStringRGBA(Color c)
         {
             Color32 k = c;
@@ -549,22 +510,17 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        [JsonIgnore] public float xMin { get { return x; } }
-        [JsonIgnore] public float yMin { get { return y; } }
-        [JsonIgnore] public float xMax { get { return x + width; } }
-        [JsonIgnore] public float yMax { get { return y + height; } }
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
         }
     }
 
-    /// <summary>UnityEngine.Random over one System.Random; InitState reseeds it (for repeatable runs).</summary>
+    /// <summary>UnityEngine.Random over one System.Random.</summary>
     public static class Random
     {
-        private static System.Random rng = new System.Random();
+        private static readonly System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>min..max-1; min when max &lt;= min.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         /// <summary>min..max, both included.</summary>
@@ -577,28 +533,6 @@ namespace UnityEngine
                 while (true)
                 {
                     Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = insideUnitSphere;
-                    if (v.sqrMagnitude > 1e-6f) return v.normalized;
-                }
-            }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
                     if (v.sqrMagnitude <= 1f) return v;
                 }
             }
@@ -664,10 +598,6 @@ namespace UnityEngine
         public GradientColorKey[] colorKeys = new GradientColorKey[0];
         public GradientAlphaKey[] alphaKeys = new GradientAlphaKey[0];
 
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys; this.alphaKeys = alphaKeys;
-        }
 
         public Color Evaluate(float time)
         {

@@ -9,14 +9,12 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
     }
 
     public class Text : Graphic
     {
         public string text { get; set; } = "";
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic

@@ -8,17 +8,10 @@ namespace UnityEngine
     {
         public RectTransform() { }
 
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; }
 
         // Kept in the local position, so both always agree.
-        public Vector2 anchoredPosition
-        {
-            get { Vector3 p = localPosition; return new Vector2(p.x, p.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
 
         // The size is sizeDelta (no stretching anchors here), placed around the pivot.
         public Rect rect
@@ -49,7 +42,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -79,7 +71,5 @@ namespace UnityEngine.UI
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
     }
 }
