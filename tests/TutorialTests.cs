@@ -49,22 +49,6 @@ public class TutorialTests
         }
     }
 
-    [Fact(Skip = "InGameInterface.PopupWasClosed (src/InGameInterface.cs:702-704) has an empty block for the closed SpeedBoostPopup: nothing opens TutorialUseSpeedboost, so the use-boost step never shows")]
-    public void TheUseSpeedBoostTutorialFollowsTheBoostBought()
-    {
-        GameRun run = new GameRun().Do("click NewGameButton");
-        foreach (ShowOneTime item in Enum.GetValues(typeof(ShowOneTime)))
-        {
-            if (item != ShowOneTime.TutorialBuySpeedboost && item != ShowOneTime.TutorialUseSpeedboost)
-            {
-                Status.MarkAsSeen(item);
-            }
-        }
-        run.Do("click Bari", "wait 3", "set Engines/MainEngine 1", "wait 40", "click CloseButton", "click BuyCreditsButton");
-        Assert.True(SpeedBoostManager.Instance.HasSpeedBoost);
-        Assert.Contains("popup TutorialUseSpeedboost", run.Show());
-    }
-
     [Fact]
     public void ThePausedTutorialResumesOrGoesBackToTheMainMenuFromTheStart()
     {

@@ -424,6 +424,7 @@ namespace UnityEngine
             SceneManager.ClearSubscribers();
             Time.ResetClock();
             Input.Reset();
+            Screen.Reset();
             Resources.ClearCache();
         }
         #endregion

@@ -86,6 +86,7 @@ namespace UnityEngine
         public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; } }
         public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; fullScreen = fullscreen; }
+        internal static void Reset() { SetResolution(1920, 1080, true); }
     }
 
     public enum SystemLanguage { English, French, German, Italian, Portuguese, Spanish, Unknown }
