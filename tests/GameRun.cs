@@ -42,6 +42,23 @@ public sealed class GameRun
         return this;
     }
 
+    /// <summary>What the game logs (Debug.Log, Application.OpenURL) while the commands run.</summary>
+    public string Logged(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     public static GameManager Game { get { return GameManager.Instance; } }
 
     /// <summary>A new game from the title screen's map at the port, with the tutorials already seen.</summary>

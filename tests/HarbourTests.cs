@@ -37,23 +37,6 @@ public class HarbourTests
         return Ship.Find("Body/Hull").GetComponent<Renderer>().materials[slot].color;
     }
 
-    /// <summary>What the game logs (Debug.Log) while the commands run.</summary>
-    private static string Logged(GameRun run, params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            run.Do(commands);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     /// <summary>A tap on the job board's card for the category; every card is named PortButton.</summary>
     private static MissionInfo TapJobFor(GameRun run, BoatCategory category)
     {
@@ -363,7 +346,7 @@ public class HarbourTests
         }
         Assert.Equal(0.25f, Popup.transform.Find("levelProgressBar").localScale.x);
 
-        string log = Logged(run, "click ViewScoreButton", "click SubmitScoreButton", "click AchievementsButton");
+        string log = run.Logged("click ViewScoreButton", "click SubmitScoreButton", "click AchievementsButton");
         Assert.Contains("GameServices: leaderboards", log);
         Assert.Contains("GameServices: score 2500000 on AllTimeEarnings", log);
         Assert.Contains("GameServices: score 6250 on LevelReached", log);

@@ -17,23 +17,6 @@ public class MoneyTests
         return GameRun.AtSea().Do("click PauseButton", "wait 3");
     }
 
-    /// <summary>What the game logs (Debug.Log, Application.OpenURL) while the commands run.</summary>
-    private static string Logged(GameRun run, params string[] commands)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            run.Do(commands);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void TheShopsTabsScrollToTheirPacksAndAnUnpaidPackGrantsNothing()
     {
@@ -48,7 +31,7 @@ public class MoneyTests
         int coins = Status.TotalCoins, credits = Status.TotalCredits, boats = Status.GetMyOwnedBoatNumber();
         foreach (ShopProductElement pack in Popup.GetComponentsInChildren<ShopProductElement>().Where(p => p.name.StartsWith("Button_")))
         {
-            Assert.Contains("IAPManager: purchase of " + pack.productName + " not available", Logged(run, "click itemsHolder/" + pack.name));
+            Assert.Contains("IAPManager: purchase of " + pack.productName + " not available", run.Logged("click itemsHolder/" + pack.name));
             Assert.True(Popup.GetComponent<CanvasGroup>().interactable);
         }
         Assert.Equal(coins, Status.TotalCoins);
@@ -138,11 +121,11 @@ public class MoneyTests
         int credits = Status.TotalCredits;
         Assert.Contains("youTubePrizeText: +10", run.Show());
 
-        string log = Logged(run, "click SubscribeYoutubeButton", "click SubscribeButton", "click SubscribeYoutubeButton");
+        string log = run.Logged("click SubscribeYoutubeButton", "click SubscribeButton", "click SubscribeYoutubeButton");
         Assert.Equal(2, log.Split("OpenURL http://www.youtube.com/examplestudio").Length - 1);
         Assert.Equal(credits + 10, Status.TotalCredits);
 
-        log = Logged(run, "click SubscribeButton", "click FollowUsInstagramButton", "click SubscribeButton", "click LikeOnFacebookButton");
+        log = run.Logged("click SubscribeButton", "click FollowUsInstagramButton", "click SubscribeButton", "click LikeOnFacebookButton");
         Assert.Contains("OpenURL https://www.instagram.com/examplestudio/", log);
         Assert.Contains("OpenURL https://www.facebook.com/examplestudio/", log);
         Assert.Equal(credits + 30, Status.TotalCredits);
@@ -282,7 +265,7 @@ public class MoneyTests
 
         run.Do("click SaveButton");
         Assert.True(LevelManager.Instance.MakeScreenshotInterface.activeSelf);
-        string log = Logged(run, "click TakeScreenshot", "wait 2", "click ShareButton");
+        string log = run.Logged("click TakeScreenshot", "wait 2", "click ShareButton");
         Assert.Contains("sharing " + Path.Combine(run.DataDir, "Screenshot-1.png"), log);
 
         run.Do("click TakeScreenshot", "wait 2", "click DiscardButton");
@@ -295,7 +278,7 @@ public class MoneyTests
     public void TheAboutLinksOpenAndYesOnTheExitPopupEndsTheGame()
     {
         GameRun run = new GameRun().Do("click AboutButton");
-        string log = Logged(run, "click SelvonexButton", "click FacebookButton", "click InstagramButton", "click YoutubeButton", "click PrivacyPolicyButton", "click CloseButton");
+        string log = run.Logged("click SelvonexButton", "click FacebookButton", "click InstagramButton", "click YoutubeButton", "click PrivacyPolicyButton", "click CloseButton");
         Assert.Equal(5, log.Split("OpenURL ").Length - 1);
         Assert.Contains("OpenURL http://www.studio.example/privacy-policy/", log);
 
