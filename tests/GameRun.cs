@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using GameHost;
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Starts the game through the host with a save folder of its own, as a player would.
