@@ -194,18 +194,18 @@ namespace GameHost
             return OpenPopup() ?? OpenInterface();
         }
 
-        /// <summary>The object of that name, or path under the screen, on the open screen (hidden ones too);
-        /// NAME#N is the N-th of several of that name.</summary>
-        private static T FindUnder<T>(string name) where T : Component
+        /// <summary>The object of that name, or path under the screen, on the open screen (hidden ones too, unless
+        /// only the usable ones are asked for); NAME#N is the N-th of several of that name.</summary>
+        private static T FindUnder<T>(string name, Func<T, bool> usable = null) where T : Component
         {
             GameObject root = OpenScreen();
             int mark = name.LastIndexOf('#');
             int index = mark > 0 ? int.Parse(name.Substring(mark + 1)) - 1 : 0;
             name = mark > 0 ? name.Substring(0, mark) : name;
-            return root == null ? null : root.GetComponentsInChildren<T>(true).Where(c => c.name == name || PathOf(c.transform, root) == name).Skip(index).FirstOrDefault();
+            return root == null ? null : root.GetComponentsInChildren<T>(true).Where(c => (c.name == name || PathOf(c.transform, root) == name) && (usable == null || usable(c))).Skip(index).FirstOrDefault();
         }
 
-        /// <summary>A pointer click through MyButton: down, up, click. A button that the layout lacks is made on the open screen.</summary>
+        /// <summary>A pointer click through MyButton: down, up, click.</summary>
         public void Click(string name)
         {
             Press(name, 0f);
@@ -220,18 +220,13 @@ namespace GameHost
                 output.WriteLine("no screen to click on");
                 return;
             }
-            Transform target = FindUnder<Transform>(name);
-            if (target != null && !target.gameObject.activeInHierarchy)
+            // Where several buttons share the name, the visible one.
+            MyButton button = FindUnder<MyButton>(name, b => b.gameObject.activeInHierarchy);
+            if (button == null)
             {
-                output.WriteLine(name + " is hidden");
+                output.WriteLine(FindUnder<MyButton>(name) != null ? name + " is hidden" : "no button " + name + " on " + root.name);
                 return;
             }
-            if (target == null)
-            {
-                target = new GameObject(name).transform;
-                target.SetParent(root.transform, false);
-            }
-            MyButton button = target.GetComponent<MyButton>() ?? target.gameObject.AddComponent<MyButton>();
             PointerEventData pointer = new PointerEventData(null) { pointerId = -1 };
             button.OnPointerDown(pointer);
             Wait(seconds);
@@ -251,6 +246,11 @@ namespace GameHost
             {
                 int rgb = Convert.ToInt32(value.TrimStart('#'), 16);
                 picker.color = new Color(((rgb >> 16) & 255) / 255f, ((rgb >> 8) & 255) / 255f, (rgb & 255) / 255f);
+            }
+            else if (slider != null && !slider.IsInteractable())
+            {
+                output.WriteLine(name + " is locked");
+                return;
             }
             else if (slider != null)
             {
@@ -283,7 +283,7 @@ namespace GameHost
             Step();
         }
 
-        /// <summary>The open interface and popup: the text of each Text and the value of each slider.</summary>
+        /// <summary>The open interface and popup: the text of each Text, the value of each slider and the visible buttons.</summary>
         public string Show()
         {
             StringBuilder text = new StringBuilder();
@@ -321,6 +321,7 @@ namespace GameHost
                     text.AppendLine("  " + PathOf(c.transform, root) + " = " + slider.value.ToString(CultureInfo.InvariantCulture));
                 }
             }
+            text.AppendLine("  buttons: " + string.Join(", ", root.GetComponentsInChildren<MyButton>().Select(b => b.name)));
         }
         #endregion
     }
