@@ -242,6 +242,11 @@ public class BoatEngine : MonoBehaviour
         return Velocity.magnitude;
     }
 
+    public bool GetAnchorStatus()
+    {
+        return anchorDown;
+    }
+
     public bool GetLightStatus()
     {
         return lightsOn;

@@ -317,7 +317,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	void ApplyColorChanges() {
 		DisableButtons (false);
 
-		// Stores a copy, so later edits of the working list stay unpaid until the next Apply.
+		// Stores a copy, so later edits of the working list stay unsaved until the next Apply.
 		boatUpgradeVisual.bodyColor = new List<CustomColor> (defaultBodyColorList);
 
 		GameStatus.SetMyBoatVisualUpgrade (boatUpgradeVisual);

@@ -131,23 +131,14 @@ public static class GeneralFunctions
     #endregion
 
     /// <summary>
-    /// Shows the loading indicator over the popups, at most one at a time; without its prefab it
-    /// only logs.
+    /// Shows the loading indicator over the popups, at most one at a time.
     /// </summary>
     public static void StartLoadingIndicator()
     {
-        if (loadingIndicator != null)
+        if (loadingIndicator == null)
         {
-            return;
+            loadingIndicator = Object.Instantiate(Resources.Load<GameObject>("Loading/LoadingIndicator"), GameObject.Find("PopupCanvas").transform, false);
         }
-        GameObject prefab = Resources.Load<GameObject>("Loading/LoadingIndicator");
-        GameObject canvas = GameObject.Find("PopupCanvas");
-        if (prefab == null || canvas == null)
-        {
-            Debug.Log("Loading indicator started");
-            return;
-        }
-        loadingIndicator = Object.Instantiate(prefab, canvas.transform, false);
     }
 
     public static void StopLoadingIndicator()
@@ -156,10 +147,6 @@ public static class GeneralFunctions
         {
             Object.Destroy(loadingIndicator);
             loadingIndicator = null;
-        }
-        else
-        {
-            Debug.Log("Loading indicator stopped");
         }
     }
 

@@ -48,8 +48,8 @@ public class HarborInterface : GenericInterfaceController
     #region Events
 
     /// <summary>
-    /// Static so a timer callback or popup can signal video availability; subscribers on a
-    /// destroyed screen are never removed in the shown code.
+    /// Static so a timer callback or popup can signal video availability; the harbour removes its
+    /// subscriber in OnDestroy.
     /// </summary>
     public static event CanWatchRewardedVideo onCanWatchRewardedVideo;
 
@@ -169,9 +169,9 @@ public class HarborInterface : GenericInterfaceController
         if (rewardedVideoTimeManager.CheckIfExistInSave())
         {
             InvokeRepeating("ShowRemainingTime", 0, 0.3f);
-            rewardedVideoTimeManager.InitWriteInSave();
-
+            // Cleared first: a cooldown that ended while away calls back at once with "Watch Video".
             watchText.text = string.Empty;
+            rewardedVideoTimeManager.InitWriteInSave();
         }
         else
         {

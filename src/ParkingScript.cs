@@ -47,6 +47,11 @@ public class ParkingScript : MonoBehaviour
                 return;
             }
         }
+        // Once the anchor is dropped the job is done and this spot is being removed.
+        if (boat.GetAnchorStatus())
+        {
+            return;
+        }
 
         Transform boatTransform = boat.transform;
         Vector3 boatForward = Flat(boatTransform.forward);

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Popup that sells a timed speed boost for credits or a watched rewarded video; the coins price is
-/// displayed here but only the credits purchase is handled in this class.
+/// displayed here but only the credits purchase and the video are handled in this class.
 /// </summary>
 public class SpeedBoostPopup : GenericPopup
 {
@@ -111,6 +111,11 @@ public class SpeedBoostPopup : GenericPopup
             AssetsLoader.Load(PopupNames.CoinsShopPopup.ToString());
 
             return;
+        }
+
+        if (button.name == "VideoRewardButton")
+        {
+            Advertisements.Instance.ShowRewardedVideo(VideoRewardWasSeen);
         }
     }
 

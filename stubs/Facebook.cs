@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): a local sign-in. The first login on this device
 // makes a token (a GUID string, kept under persistentDataPath/FacebookLocal so the same player comes
-// back, as a real session does); LogOut forgets the current token; a share succeeds at once.
+// back, as a real session does); a share succeeds at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,18 +14,11 @@ namespace Facebook.Unity
     {
         string Error { get; }
         bool Cancelled { get; }
-        string RawResult { get; }
     }
 
-    public interface ILoginResult : IResult
-    {
-        AccessToken AccessToken { get; }
-    }
+    public interface ILoginResult : IResult { }
 
-    public interface IShareResult : IResult
-    {
-        string PostId { get; }
-    }
+    public interface IShareResult : IResult { }
 
     public class AccessToken
     {
@@ -33,15 +26,11 @@ namespace Facebook.Unity
 
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
-        public DateTime ExpirationTime { get; private set; }
-        public IEnumerable<string> Permissions { get; private set; }
 
-        public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions)
+        public AccessToken(string tokenString, string userId)
         {
             TokenString = tokenString;
             UserId = userId;
-            ExpirationTime = expirationTime;
-            Permissions = permissions;
         }
     }
 
@@ -49,9 +38,6 @@ namespace Facebook.Unity
     {
         public string Error { get; set; }
         public bool Cancelled { get; set; }
-        public string RawResult { get; set; }
-        public AccessToken AccessToken { get; set; }
-        public string PostId { get; set; }
     }
 
     public static class FB
@@ -59,7 +45,7 @@ namespace Facebook.Unity
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
-        public static void Init(Action onInitComplete = null, Action<bool> onHideUnity = null)
+        public static void Init(Action onInitComplete)
         {
             IsInitialized = true;
             Debug.Log("FB: initialized");
@@ -68,7 +54,7 @@ namespace Facebook.Unity
 
         public static void ActivateApp() { Debug.Log("FB: app activated"); }
 
-        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
             string file = Path.Combine(Application.persistentDataPath, "FacebookLocal", "token.txt");
             string token = File.Exists(file) ? File.ReadAllText(file).Trim() : "";
@@ -78,23 +64,15 @@ namespace Facebook.Unity
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 File.WriteAllText(file, token);
             }
-            AccessToken.CurrentAccessToken = new AccessToken(token, "local-" + token.Substring(0, 12), DateTime.UtcNow.AddDays(60),
-                permissions ?? new List<string>());
+            AccessToken.CurrentAccessToken = new AccessToken(token, "local-" + token.Substring(0, 12));
             Debug.Log("FB: logged in as " + AccessToken.CurrentAccessToken.UserId);
-            callback?.Invoke(new LocalResult { AccessToken = AccessToken.CurrentAccessToken, RawResult = "{}" });
+            callback(new LocalResult());
         }
 
-        public static void LogOut()
-        {
-            AccessToken.CurrentAccessToken = null;
-            Debug.Log("FB: logged out");
-        }
-
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null,
-            FacebookDelegate<IShareResult> callback = null)
+        public static void ShareLink(Uri contentURL, FacebookDelegate<IShareResult> callback)
         {
             Debug.Log("FB: shared " + contentURL);
-            callback?.Invoke(new LocalResult { PostId = Guid.NewGuid().ToString("N"), RawResult = "{}" });
+            callback(new LocalResult());
         }
     }
 }

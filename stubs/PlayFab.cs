@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
@@ -61,7 +60,6 @@ namespace PlayFab
             }
             byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(request.AccessToken));
             string id = Convert.ToHexString(hash, 0, 8);
-            bool created = false;
             if (!File.Exists(FileOf(id)))
             {
                 if (request.CreateAccount != true)
@@ -70,10 +68,9 @@ namespace PlayFab
                     return;
                 }
                 Write(id, new Dictionary<string, UserDataRecord>());
-                created = true;
             }
             loggedInId = id;
-            resultCallback?.Invoke(new LoginResult { PlayFabId = id, NewlyCreated = created });
+            resultCallback?.Invoke(new LoginResult { PlayFabId = id });
         }
 
         public static void LinkFacebookAccount(LinkFacebookAccountRequest request, Action<LinkFacebookAccountResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -94,7 +91,7 @@ namespace PlayFab
             Dictionary<string, UserDataRecord> data = Read(loggedInId);
             if (request.Data != null)
                 foreach (KeyValuePair<string, string> pair in request.Data)
-                    data[pair.Key] = new UserDataRecord { Value = pair.Value, LastUpdated = DateTime.UtcNow };
+                    data[pair.Key] = new UserDataRecord { Value = pair.Value };
             Write(loggedInId, data);
             resultCallback?.Invoke(new UpdateUserDataResult());
         }
@@ -112,10 +109,7 @@ namespace PlayFab
                 errorCallback?.Invoke(new PlayFabError("User not found: " + id));
                 return;
             }
-            Dictionary<string, UserDataRecord> data = Read(id);
-            if (request.Keys != null)
-                data = data.Where(pair => request.Keys.Contains(pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value);
-            resultCallback?.Invoke(new GetUserDataResult { Data = data });
+            resultCallback?.Invoke(new GetUserDataResult { Data = Read(id) });
         }
     }
 }
@@ -133,11 +127,7 @@ namespace PlayFab.ClientModels
         public string AccessToken;
     }
 
-    public class LoginResult
-    {
-        public string PlayFabId;
-        public bool NewlyCreated;
-    }
+    public class LoginResult { public string PlayFabId; }
 
     public class LinkFacebookAccountRequest
     {
@@ -159,9 +149,5 @@ namespace PlayFab.ClientModels
 
     public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data; }
 
-    public class UserDataRecord
-    {
-        public string Value;
-        public DateTime LastUpdated;
-    }
+    public class UserDataRecord { public string Value; }
 }

@@ -19,7 +19,6 @@ public class iTween : MonoBehaviour
     private float time = 1f, delay, elapsed;
     private bool isLocal, ignoreTimeScale;
     private EaseType easeType = EaseType.linear;
-    public string tweenName = "";
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, false); }
     public static void MoveFrom(GameObject target, Hashtable args) { Launch(target, args, Kind.Move, true); }
@@ -52,9 +51,7 @@ public class iTween : MonoBehaviour
         tween.ignoreTimeScale = args["ignoretimescale"] is bool i && i;
         tween.delay = Number(args["delay"], 0f);
         tween.time = Number(args["time"], 1f);
-        tween.tweenName = args["name"] as string ?? "";
         if (args["easetype"] is EaseType e) tween.easeType = e;
-        else if (args["easetype"] is string s && Enum.TryParse(s, out EaseType parsed)) tween.easeType = parsed;
 
         if (kind == Kind.Value)
         {
@@ -189,7 +186,7 @@ public class iTween : MonoBehaviour
             object value = valueIsFloat ? (object)(fromValue + (toValue - fromValue) * k) : from + (to - from) * k;
             string onUpdate = args["onupdate"] as string;
             if (!string.IsNullOrEmpty(onUpdate))
-                (args["onupdatetarget"] as GameObject ?? gameObject).SendMessage(onUpdate, value);
+                SendMessage(onUpdate, value);
         }
         else
         {

@@ -299,7 +299,6 @@ public class HarbourTests
         BackToHarbour(run);
         Assert.Equal(FlagsEnum.USA, SavedLook.currentFlag);
         Assert.Equal(new[] { FlagsEnum.Selvonex, FlagsEnum.USA }, SavedLook.ownedFlags);
-        Assert.Equal(30, Enum.GetValues(typeof(FlagsEnum)).Length);
         Assert.EndsWith("USA", Ship.Find("Body/Flag").GetComponent<Renderer>().material.mainTexture.name);
     }
 

@@ -75,6 +75,23 @@ public class SeaTests
         Assert.True(Status.TotalCredits > credits);
         Assert.True(Status.TotalXP > xp);
         Assert.False(Status.ActiveMission);
+
+        // The next job's anchor stays off until the boat is on that job's spot.
+        run.TakeFirstJob().Do("click AncoraButton", "wait 6");
+        Assert.True(Status.ActiveMission);
+        Assert.DoesNotContain("popup LevelCompletePopup", run.Show());
+    }
+
+    [Fact]
+    public void AWatchedVideoGivesTheSpeedBoostFree()
+    {
+        GameRun run = GameRun.AtSea().TakeFirstJob().Do("set Engines/MainEngine 1", "wait 20");
+        int credits = Status.TotalCredits;
+
+        run.Do("click SpeedBoostButton", "click VideoRewardButton");
+        Assert.DoesNotContain("popup SpeedBoostPopup", run.Show());
+        Assert.True(SpeedBoostManager.Instance.HasSpeedBoost);
+        Assert.Equal(credits, Status.TotalCredits);
     }
 
     [Fact]
@@ -181,13 +198,17 @@ public class SeaTests
     {
         GameRun run = GameRun.AtSea().TakeFirstJob().Do("set Engines/MainEngine 1", "wait 20");
         Status.TotalCoins = 60000;
-        FuelManager.Instance.Fuel = 0.5f;
-        run.Do("wait 5");
+        // A warning already up does not cut the failure message short: it stays its 5 s.
+        InGameInterface.TriggerShowTextEvent("SHALLOW WATER", 100, false);
+        run.Do("wait 3");
+        FuelManager.Instance.Fuel = 0;
+        run.Do("wait 4");
         Assert.Contains("OUT OF FUEL", run.Show());
+        Assert.Equal(300f, GameRun.Game.AssetsLoader.GetCurrentInterface().transform.Find("MessageBox").localPosition.y, 1);
 
         run.Do("click MessageBox/SosButton", "click SOSButton", "wait 2");
         Assert.Equal(10000, Status.TotalCoins);
-        Assert.True(FuelManager.Instance.Fuel > 0.5f);
+        Assert.True(FuelManager.Instance.Fuel > 0);
         Assert.True(DistanceTo(Status.GetCurrentPort()) < 300f);
     }
 }

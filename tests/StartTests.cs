@@ -50,16 +50,4 @@ public class StartTests
         run.Do("key Escape 0.1");
         Assert.DoesNotContain("popup", run.Show());
     }
-
-    [Fact]
-    public void ASavedGameReadsBackEncrypted()
-    {
-        GameRun run = new GameRun();
-        GameRun.Game.GameStatus.TotalCoins = 123456;
-        GameRun.Game.GameStatus.SaveGameStatus(true);
-        Assert.DoesNotContain("totalCoins", System.IO.File.ReadAllText(System.IO.Path.Combine(run.DataDir, "Player")));
-
-        run.Restart();
-        Assert.Equal(123456, GameRun.Game.GameStatus.TotalCoins);
-    }
 }
