@@ -202,9 +202,9 @@ public class HarbourTests
         GameRun run = AtHarbour().Do("click CustomizeButton");
         string screen = run.Show();
         Assert.Contains("interface CustomizeInterface", screen);
-        Assert.Contains("textText: TEXT\n", screen);
-        Assert.Contains("paintText: PAINT\n", screen);
-        Assert.Contains("flagsText: FLAGS\n", screen);
+        Assert.Contains("CustomizeTextButton/Text: TEXT\n", screen);
+        Assert.Contains("CustomizePaintButton/Text: PAINT\n", screen);
+        Assert.Contains("CustomizeFlagsButton/Text: FLAGS\n", screen);
 
         foreach (string editor in new[] { "Text", "Paint", "Flags" })
         {

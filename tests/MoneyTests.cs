@@ -104,14 +104,21 @@ public class MoneyTests
         Status.AddTimeToTimeHolder("RewardedVideo_Time", end.AddHours(-6).ToBinary().ToString(), "06:00:00");
         Status.SaveGameStatus(true);
         run = run.Restart().Do("click ContinueButton", "wait 3", "click PauseButton", "wait 3");
-        Assert.Contains("watchText: 00:00:0", run.Show());
+        Assert.Contains("WatchVideoButton/Text: 00:00:0", run.Show());
 
         Thread.Sleep(end - DateTime.Now + TimeSpan.FromMilliseconds(200));
         run.Do("wait 1");
-        Assert.Contains("watchText: WATCH VIDEO", run.Show());
+        Assert.Contains("WatchVideoButton/Text: WATCH VIDEO", run.Show());
         Assert.False(Status.CheckIfExistInTimeHolder("RewardedVideo_Time"));
         run.Do("click WatchVideoButton", "click WatchVideoButton");
         Assert.Equal(coins + 1000000, Status.TotalCoins);
+
+        // A cooldown that ended while the player was away offers the video at once.
+        Status.DeleteTimeFromTimeHolder("RewardedVideo_Time");
+        Status.AddTimeToTimeHolder("RewardedVideo_Time", DateTime.Now.AddHours(-7).ToBinary().ToString(), "06:00:00");
+        Status.SaveGameStatus(true);
+        run = run.Restart().Do("click ContinueButton", "wait 3", "click PauseButton", "wait 3");
+        Assert.Contains("WatchVideoButton/Text: WATCH VIDEO", run.Show());
     }
 
     [Fact]
