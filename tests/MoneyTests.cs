@@ -223,14 +223,14 @@ public class MoneyTests
         GameRun run = GameRun.AtSea();
         Status.TotalCoins = 777777;
         Status.SaveGameStatus(true);
-        run = run.Restart().Do("click NewGameDownButton/NewGameButton");
+        run = run.Restart().Do("click NewGameButton");
         Assert.Contains("YOUR CURRENT PROGRESS WILL BE LOST", run.Show());
 
         run.Do("click NoButton");
         Assert.DoesNotContain("popup", run.Show());
         Assert.Equal(777777, Status.TotalCoins);
 
-        run.Do("click NewGameDownButton/NewGameButton", "click YesButton");
+        run.Do("click NewGameButton", "click YesButton");
         Assert.Contains("popup MapPopup", run.Show());
         Assert.Equal(0, Status.TotalCoins);
         Assert.False(Status.HasSave());

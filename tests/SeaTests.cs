@@ -76,8 +76,9 @@ public class SeaTests
         Assert.True(Status.TotalXP > xp);
         Assert.False(Status.ActiveMission);
 
-        // The next job's anchor stays off until the boat is on that job's spot.
-        run.TakeFirstJob().Do("click AncoraButton", "wait 6");
+        // The next job, from this port's board: its anchor stays off until the boat is on that job's spot.
+        Boat.position = GameObject.Find(Status.GetCurrentPort() + "_SelectMissionSpot").transform.position;
+        run.Do("wait 3", "click PortButton", "set Engines/MainEngine 1", "wait 5", "click AncoraButton", "wait 6");
         Assert.True(Status.ActiveMission);
         Assert.DoesNotContain("popup LevelCompletePopup", run.Show());
     }

@@ -11,7 +11,13 @@ public class StartTests
         string screen = run.Show();
         Assert.Contains("interface TitleScreenInterface", screen);
         Assert.Contains("NEW GAME", screen);
+        Assert.Contains("buttons: NewGameButton, SettingsButton, CloudSaveButton, AboutButton, FacebookButton, ExitButton\n", screen.Replace("\r", ""));
         Assert.Empty(Engine.Errors);
+
+        // A name that the screen does not hold is refused and nothing is made.
+        run.Do("click MadeUpButton");
+        Assert.Contains("no button MadeUpButton on TitleScreenInterface", run.Output.ToString());
+        Assert.Equal(screen, run.Show());
     }
 
     [Fact]

@@ -33,8 +33,9 @@ public class TutorialTests
         Step(run, "TutorialSkipTime", ShowOneTime.TutorialSkipTime, "click CloseButton", "wait 2");
         Step(run, "TutorialParking", ShowOneTime.TutorialParking, "click CloseButton", "wait 3");
         Step(run, "TutorialSideEngines", ShowOneTime.TutorialSideEngines, "click CloseButton");
-        Step(run, "TutorialAnchor", ShowOneTime.TutorialAnchor, "click CloseButton", "set Engines/FrontEngine 1", "set Engines/BackEngine 1", "wait 4",
+        Step(run, "TutorialAnchor", ShowOneTime.TutorialAnchor, "click CloseButton", "set Engines/MainEngine 1", "set Engines/FrontEngine 1", "set Engines/BackEngine 1", "wait 4",
             "set Engines/FrontEngine 0", "set Engines/BackEngine 0", "wait 3");
+        Assert.Contains("Engines/MainEngine is locked", run.Output.ToString());
         Step(run, "TutorialLicense", ShowOneTime.TutorialLicense, "click CloseButton", "wait 6");
         Step(run, "LevelCompletePopup", null, "click CloseButton", "wait 3");
         Step(run, "TutorialBuySpeedboost", ShowOneTime.TutorialBuySpeedboost, "click ContinueButton", "wait 3", "set Engines/MainEngine 1", "wait 40");
