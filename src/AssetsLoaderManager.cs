@@ -171,6 +171,7 @@ public class AssetsLoaderManager : Singleton<AssetsLoaderManager> {
             // Captured locally because currentPopup is replaced before the close callback runs.
             GameObject prevPopup = currentPopup;
             prevPopup.GetComponent<GenericPopup>().ClosePopup(false, delegate { LoadPopup(popupName, prevPopup); });
+            return;
         } else {
             currentPopup = Instantiate(Resources.Load("Popups/" + popupName)) as GameObject;
             currentPopup.transform.SetParent(PopupCanvas, false);
@@ -180,8 +181,7 @@ public class AssetsLoaderManager : Singleton<AssetsLoaderManager> {
             currentPopup.name = popupName.ToString();
             currentPopup.GetComponent<CanvasGroup>().interactable = false;
         }
-        // With a close pending, currentPopup here is still the old popup, so the event carries its
-        // name.
+        // With a close pending, LoadPopup raises the event once the new popup exists.
         TriggerPopupWasOpenedEvent(currentPopup.name);
     }
 
@@ -216,6 +216,7 @@ public class AssetsLoaderManager : Singleton<AssetsLoaderManager> {
             currentPopup.transform.localRotation = Quaternion.identity;
             currentPopup.GetComponent<GenericPopup>().SetParent(prevPopup.GetComponent<GenericPopup>().parent);
             currentPopup.GetComponent<CanvasGroup>().interactable = false;
+            TriggerPopupWasOpenedEvent(currentPopup.name);
         } catch {
             Debug.Log(popupName + " is not a parent popup -> Close Popup and eneble interface");
             prevPopup.GetComponent<GenericPopup>().ClosePopup(true);

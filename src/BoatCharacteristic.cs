@@ -1,6 +1,6 @@
 /// <summary>
-/// The shop's data for one boat. priceInCoins true sells the boat for credits (BuyBoatInterface
-/// then shows the credits button), false for coins.
+/// The shop's data for one boat. priceInCoins true sells the boat for coins (BuyBoatInterface
+/// then shows the coins button), false for credits.
 /// </summary>
 public class BoatCharacteristic
 {

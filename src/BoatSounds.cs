@@ -50,10 +50,9 @@ public class BoatSounds : MonoBehaviour {
     	currentSoundPosition = SoundPosition.Exterior;
         minRPM = _minRPM;
         maxRPM = _maxRPM;
-        // The divisor for engine volume and pitch is min plus max RPM, not max alone. With 1000
-        // and 5000 it is 6000, so 5000 rpm reaches only 5/6 of the way from min to max volume and
-        // pitch.
-        maxEngineValue = minRPM + maxRPM;
+        // The divisor for engine volume and pitch is max RPM, so the maximum rpm reaches the max
+        // volume and pitch.
+        maxEngineValue = maxRPM;
 
         // Set up engine loop
         SoundCategory finalProps = soundProperties.GetSoundCategory(currentSoundType);
@@ -228,11 +227,11 @@ public class BoatSounds : MonoBehaviour {
 
         if (currentSoundPosition == SoundPosition.Exterior){
             finalProps = soundProperties.GetSoundCategory(SoundType.ExteriorEngine);
-            finalProps2 = soundProperties.GetSoundCategory(SoundType.AmbientExteriorSound);
+            finalProps2 = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesExterior : SoundType.AmbientExteriorSound);
             finalRainProps = genericSoundProperties.GetSoundCategory(GenericSound.RainExterior);
         } else {
             finalProps = soundProperties.GetSoundCategory(SoundType.InteriorEngine);
-            finalProps2 = soundProperties.GetSoundCategory(SoundType.AmbientInteriorSound);
+            finalProps2 = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesInterior : SoundType.AmbientInteriorSound);
             finalRainProps = genericSoundProperties.GetSoundCategory(GenericSound.RainInterior);
         }
 

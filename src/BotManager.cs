@@ -35,18 +35,16 @@ public class BotManager : MonoBehaviour {
         Vector2 _gridWorldPosition = GridPositionFromWorldPoint(boatTransform.position - new Vector3(this.transform.position.x, 0f, this.transform.position.z));
 
         int xx = 0;
-        // Cells just outside the grid would index outside nodeList; with clamping this only
-        // happens when the player is on an edge cell.
+        // Cells just outside the grid (the player on an edge cell) hide their bot.
         for(int x = (int)_gridWorldPosition.x - 1; x <= (int)_gridWorldPosition.x + 1; x++) {
             int yy = 0;
             for(int y = (int)_gridWorldPosition.y - 1; y <= (int)_gridWorldPosition.y + 1; y++) {
-                Node _node = GetNodePosition(new Vector2(x, y));
-                if(_node.walkable) {
+                Node _node = (x >= 0 && x < gridSizeX && y >= 0 && y < gridSizeY) ? GetNodePosition(new Vector2(x, y)) : null;
+                if(_node != null && _node.walkable) {
                     if(x != _gridWorldPosition.x || y != _gridWorldPosition.y) {
-                        // A bot is only moved once it is two or more cells from the player, so
-                        // nearby bots stay put instead of jumping every update.
-                        if(Mathf.Abs(botsList[xx][yy].positionGrid.x - _gridWorldPosition.x) >= 2 ||
-                            Mathf.Abs(botsList[xx][yy].positionGrid.y - _gridWorldPosition.y) >= 2) {
+                        // A bot is only moved when its slot's cell changes or it was hidden, so
+                        // bots stay put instead of jumping every update.
+                        if(botsList[xx][yy].positionGrid != new Vector2(x, y) || !botsList[xx][yy].bot.activeSelf) {
                             botsList[xx][yy].positionGrid = new Vector2(x, y);
                             botsList[xx][yy].bot.transform.localPosition = new Vector3(_node.worldPosition.x, 0f, _node.worldPosition.z) +
                                                                            new Vector3(gridProperties.nodeRadius / 2f, 0f, gridProperties.nodeRadius / 2f);

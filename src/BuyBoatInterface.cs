@@ -651,7 +651,7 @@ public class BuyBoatInterface : GenericInterfaceController
 		currentBoat = currentCategorySelected.boatName[intCurrentBoat];
         boatVisual = HarborManager.Instance.InstantiateBoat(currentBoat);
         // Once the share flag is set, every browse step calls the share handler again. That
-        // handler grants a boat only while Cruise_Ship_2 is still not owned.
+        // handler grants Cruise_Ship_2 only while it is still not owned.
         if (GameStatus.ShareOnFacebook)
         {
             FacebookShareSuccess();
@@ -722,9 +722,9 @@ public class BuyBoatInterface : GenericInterfaceController
 				else
 				{
 					subscribeButton.gameObject.SetActive(false);
-					// When priceInCoins is false, the coins button is shown; otherwise the credits
+					// When priceInCoins is true, the coins button is shown; otherwise the credits
 					// button is shown.
-					if (!boatsCharacteristic.priceInCoins)
+					if (boatsCharacteristic.priceInCoins)
 					{
 						buyCoinsBoatButton.gameObject.SetActive(true);
 						buyCreditsBoatButton.gameObject.SetActive(false);
@@ -753,8 +753,9 @@ public class BuyBoatInterface : GenericInterfaceController
         if (!GameStatus.OwnedBoat(BoatName.Cruise_Ship_2))
         {
             GameStatus.ShareOnFacebook = true;
-            // This grants currentBoat, which is the boat shown when the share finished.
-            GameManager.Instance.BuyBoatManager.BuyBoat(currentBoat, boatVisual);
+            // The reward is always Cruise_Ship_2; the shown boat's visual is used only when it is
+            // that ship.
+            GameManager.Instance.BuyBoatManager.BuyBoat(BoatName.Cruise_Ship_2, currentBoat == BoatName.Cruise_Ship_2 ? boatVisual : null);
 
             buyCoinsBoatButton.gameObject.SetActive(false);
             selectBoatButton.gameObject.SetActive(true);

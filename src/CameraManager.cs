@@ -61,10 +61,16 @@ public class CameraManager : MonoBehaviour
 
     public void NextCamera()
     {
-        // Wraps to 0 after the last index. With 3 cameras the order is 0, 1, 2, 0.
+        // Wraps to 0 after the last index. With 3 cameras the order is 0, 1, 2, 0; a null slot is
+        // passed over.
         currentCamera++;
         if (currentCamera >= maxCameras)
             currentCamera = 0;
+        if (!allCameras[currentCamera])
+        {
+            NextCamera();
+            return;
+        }
         DisableAll();
         allCameras[currentCamera].EnableCamera(true);
         activeCamera = allCameras[currentCamera];
@@ -137,7 +143,8 @@ public class CameraManager : MonoBehaviour
     {
         for (int i = 0; i < allCameras.Length; i++)
         {
-            Destroy(allCameras[i].gameObject);
+            if (allCameras[i])
+                Destroy(allCameras[i].gameObject);
         }
         Destroy(this);
     }
@@ -164,13 +171,14 @@ public class CameraManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Every rig gets Follow, not only the active one.
+    /// Every rig gets Follow, not only the active one; null slots are skipped.
     /// </summary>
     public void UpdateCamera(float velocity, float acceleration, float distance)
     {
         for (int i = 0; i < allCameras.Length; i++)
         {
-            allCameras[i].Follow(velocity, acceleration, distance);
+            if (allCameras[i])
+                allCameras[i].Follow(velocity, acceleration, distance);
         }
     }
 

@@ -100,10 +100,14 @@ public class CraneController : MonoBehaviour
             // Shortens the hook rope. The tiny impulse wakes the trolley rigidbody so the joint
             // applies the new limit.
             jointLimit.limit -= hookSpeed * Time.deltaTime;
+            if (jointLimit.limit < 0)
+            {
+                jointLimit.limit = 0;
+            }
             carligJoint.linearLimit = jointLimit;
             caruciorRb.AddForce(caruciorRb.transform.forward * 0.001f, ForceMode.Impulse);
         }
-        // Lowering stops once the hook reports a contact, and the rope length is capped at 45.
+        // Lowering stops once the hook reports a contact; the rope length stays within 0..45.
         somethingTouched = hookCraneController.SomethingTouched();
         if (input.down == true && !somethingTouched)
         {

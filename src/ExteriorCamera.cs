@@ -198,12 +198,11 @@ public class ExteriorCamera : GenericCameraScript
         base.RotateCamera(input, target);
         Vector2 inputLocal = input;
 
-        // While a reset runs, all rotation input is dropped and the camera is not moved at all
-        // this frame.
+        // While a reset runs, all rotation input is dropped, so the camera follows the eased reset
+        // values.
         if (resetPress)
         {
             inputLocal = Vector2.zero;
-            return;
         }
         else
         {

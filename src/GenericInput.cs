@@ -105,12 +105,12 @@ public class GenericInput : IUserInput
     {
         if (button.name == "TurnLeft")
         {
-            usedFingers.Remove(id);
+            usedFingers.Add(id);
             turnLeft = true;
         }
         if (button.name == "TurnRight")
         {
-            usedFingers.Remove(id);
+            usedFingers.Add(id);
             turnRight = true;
         }
     }

@@ -27,9 +27,7 @@ public class KeyboardInput : GenericInput
                     inputProperties.turn = -1;
             }
 
-            // D steers right and also raises the back engine below, so one key press changes both
-            // values.
-            if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow))
+            if (Input.GetKey(KeyCode.RightArrow))
             {
                 turnRight = true;
                 inputProperties.turn += turnSpeed * Time.deltaTime;

@@ -149,8 +149,8 @@ public class LevelManager : MonoBehaviour
         //Load Harbor to disable
         SceneManager.LoadScene(SceneNames.Harbor.ToString(), LoadSceneMode.Additive);
         // Subscribed after LoadScene, which works because additive loading completes later in the
-        // frame, so the sceneLoaded callback still fires for Harbor; nothing in this class removes
-        // this handler.
+        // frame, so the sceneLoaded callback still fires for Harbor; OnDestroy removes this
+        // handler.
         SceneManager.sceneLoaded += SceneManager_sceneLoaded; ;
 
         seagullSound = gameObject.AddComponent<SeagullSound>();
@@ -1291,6 +1291,7 @@ public class LevelManager : MonoBehaviour
         Time.timeScale = 1;
         ParkingScript.onParking -= CheckParkingResult;
         RadarManager.onPortLimitReached -= RadarManager_onPortLimitReached;
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
         Instance = null;
         if (DamageManager.Instance != null)
         {

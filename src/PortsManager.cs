@@ -451,12 +451,14 @@ public class PortsManager : MonoBehaviour
 
     /// <summary>
     /// Removes only the "_ParentObjects" child created by LoadPort; the markers under the port
-    /// stay. Find returns null if that child was never made.
+    /// stay. A load still waiting for its frame makes no child, and stops on its own.
     /// </summary>
     private void DestoryPort(AllPorts port)
     {
         Transform portPoint = allPorts.First(cond => cond.name == port).transform;
-        Destroy(portPoint.Find(port + "_ParentObjects").gameObject);
+        Transform parentObjects = portPoint.Find(port + "_ParentObjects");
+        if (parentObjects != null)
+            Destroy(parentObjects.gameObject);
     }
 
     public Transform GetPortTransform(AllPorts port)
@@ -490,13 +492,15 @@ public class PortsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first yield delays work by one frame. The data load is read right after the call, so
-    /// portBuildings must already hold this port's graphics when Load returns; it uses whatever
-    /// LoadComplete last stored.
+    /// The first yield delays work by one frame; a port hidden again in that frame loads nothing.
+    /// The data load is read right after the call, so portBuildings must already hold this port's
+    /// graphics when Load returns; it uses whatever LoadComplete last stored.
     /// </summary>
     private IEnumerator LoadPort(ReferencePoint port, float timeToWait, bool async)
     {
         yield return null;
+        if (!port.isActive)
+            yield break;
         SaveManager.Instance.Load<PortGraphics>("PortFiles/" + port.name, LoadComplete, false, true);
 
         GameObject parentPort = new GameObject(port.name + "_ParentObjects");

@@ -277,6 +277,10 @@ public class RadarManager : MonoBehaviour
         }
         else if (destinationPort.name != GameStatus.GetDestinationPort())
         {
+            // The old pin gets its normal sprite back and the proximity event is re-armed.
+            var oldPort = portsProperties.portList.FirstOrDefault(cond => cond.portName == destinationPort.name);
+            destinationPort.GetComponent<PortNameTag>().SetPinImage(oldPort.oilRig ? normalOilRigSprite : normalPinSprite);
+            portLimitReached = false;
             destinationPort = portListObjectsOverlay.FirstOrDefault(cond => cond.name == GameStatus.GetDestinationPort());
             if (port.oilRig)
             {

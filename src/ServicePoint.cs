@@ -15,9 +15,10 @@ public class ServicePoint : MonoBehaviour {
   private int randomNumber;
 
   void OnEnable() {
-    // Enabling the object again multiplies the radius again: 2, then 3, then 4.5.
+    // A select-mission point checks one and a half times the radius of 2, however often it is
+    // enabled.
     if (type == ServicesPointType.SelectMission) {
-      sphereRadius *= 1.5f;
+      sphereRadius = 2.0f * 1.5f;
     }
     // Only colliders on the Boat layer count as a hit.
     playerMask = 1 << LayerMask.NameToLayer("Boat");

@@ -83,13 +83,12 @@ public class SettingsManager : MonoBehaviour
 
     private SettingsProperties LoadValues()
     {
+        // Device values are read on every run, for the RAM checks of the quality level.
+        deviceValues = GetDeviceValues();
         // First run only: the defaults are built from the current screen and device language,
         // saved right away, and autoSet is flagged.
         if (GameStatus.GetSavedGameProperties().settings == null)
         {
-            // Device values are filled only on this path, so on later runs they stay zero and the
-            // RAM checks treat the device as the lowest tier.
-            deviceValues = GetDeviceValues();
             // The stored default resolution is the native screen size and the base for every
             // scaled resolution later.
             var defaultSettings = new SettingsProperties(1, Metrics.Knots,

@@ -90,7 +90,9 @@ public class SoundsEffects : Singleton<SoundsEffects>
 		var effect = soundEffectProperties.FirstOrDefault(cond => cond.effectType == type);
 		if (effect != null && effect.sound.IsPlaying())
 		{
-			// Fading to zero; Update stops the sound once the volume reaches 0.
+			// Fading to zero; Update stops the sound once the volume reaches 0. A fade-in still
+			// running for this sound is dropped first.
+			soundFadeEffects.RemoveAll(cond => cond.sound == effect);
 			SoundFadeEffects fade = new SoundFadeEffects(0, effect);
 			soundFadeEffects.Add(fade);
 

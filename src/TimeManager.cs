@@ -117,7 +117,7 @@ public class TimeManager : MonoBehaviour
 	{
 		TimeSpan tempTimeSpan = SubstractTime(savedTime);
 		tempTimeSpan = tempTimeSpan.Subtract(expireTime);
-		return string.Format("{0:D2}:{1:D2}:{2:D2}", Mathf.Abs(tempTimeSpan.Hours), Mathf.Abs(tempTimeSpan.Minutes), Mathf.Abs(tempTimeSpan.Seconds));
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", Mathf.Abs((int)tempTimeSpan.TotalHours), Mathf.Abs(tempTimeSpan.Minutes), Mathf.Abs(tempTimeSpan.Seconds));
 	}
 
 	TimeSpan SubstractTime(DateTime oldTime)

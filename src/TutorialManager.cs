@@ -147,15 +147,14 @@ public class TutorialManager : MonoBehaviour
             return;
         }
 
-        // The time scale stays in force until DestroyInterfaceAnimation puts it back to 1; if the
-        // named object is not found, the new scale is still kept and nothing will reset it.
-        Time.timeScale = timeScale;
-
-        // If no object has this name, no overlay is built and no handler is hooked, so nothing
-        // happens.
+        // If no object has this name, no overlay is built, no handler is hooked and the time
+        // scale is left as it is, so nothing happens.
         GameObject interfaceObj = GameObject.Find(name);
         if (interfaceObj)
         {
+            // The time scale stays in force until DestroyInterfaceAnimation puts it back to 1.
+            Time.timeScale = timeScale;
+
             // Both prefabs are loaded by path, and the instructions prefab must be named exactly
             // like the tutorial id.
             interfaceAnimation = Instantiate(Resources.Load<GameObject>("Loading/TutorialBg"));

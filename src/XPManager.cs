@@ -54,7 +54,7 @@ public class XPManager : Singleton<XPManager>
 
     public int AddBonusXPForHorn()
     {
-        BonusXP += bonusForHorn;
+        bonusXP += bonusForHorn;
         return bonusForHorn;
     }
 
@@ -69,7 +69,7 @@ public class XPManager : Singleton<XPManager>
     /// </summary>
     public int XPPenalty()
     {
-        BonusXP -= xpPenalty;
+        bonusXP -= xpPenalty;
         return xpPenalty;
     }
 

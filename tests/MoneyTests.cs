@@ -159,6 +159,13 @@ public class MoneyTests
 
         run.Restart();
         Assert.Equal(boats + 1, Status.GetMyOwnedBoatNumber());
+
+        // A share flag kept without the ship: browsing the shop grants the cruise ship, not the ship on show.
+        run = AtHarbour();
+        Status.ShareOnFacebook = true;
+        run.Do("click ChangeBoatButton", "click RightArrowButton");
+        Assert.True(Status.OwnedBoat(BoatName.Cruise_Ship_2));
+        Assert.False(Status.OwnedBoat(BoatName.Tanker_Ship_1));
     }
 
     [Fact]

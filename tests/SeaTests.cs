@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,12 @@ public class SeaTests
         Assert.DoesNotContain("Engines/MainEngine/Rpm: 0\n", screen);
         Assert.Contains("Fuel = 0.9", screen);
         Assert.Contains("Damage = 1", screen);
+
+        // D raises the back engine and does not steer: the bridge wheel stays centred.
+        run.Do("key D 1");
+        Transform wheel = Boat.GetComponentsInChildren<Transform>().First(t => t.name == "BridgeWheel");
+        Assert.Equal(0f, Mathf.DeltaAngle(0f, wheel.localEulerAngles.z), 1);
+        Assert.True(LevelManager.Instance.boatEngine.GetBoatBackEngineRPM() != 0f);
     }
 
     [Fact]

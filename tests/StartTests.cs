@@ -36,6 +36,7 @@ public class StartTests
         Assert.Equal(SuportedLanguages.FR, settings.Language);
         Assert.Equal(InputOptions.Tilt, settings.SelectedInput);
         Assert.Equal(QualityLevel.High, settings.QualityLevel);
+        Assert.Equal((int)QualityLevel.High, QualitySettings.GetQualityLevel());
         Assert.Equal(QualityLevel.High, settings.ResolutionLevel);
         Assert.Equal(0.25f, settings.SoundVolume);
         Assert.Equal(0.5f, settings.TiltSensitivity);

@@ -49,9 +49,9 @@ namespace PelraRo.FastWaterModel20 {
                     }
                 }
                 if (!UnityEngine.Application.isPlaying) {
-                    UnityEngine.Object.DestroyImmediate(renderCamera);
+                    UnityEngine.Object.DestroyImmediate(renderCamera.gameObject);
                 } else {
-                    Destroy(renderCamera);
+                    Destroy(renderCamera.gameObject);
                 }
             }
         }

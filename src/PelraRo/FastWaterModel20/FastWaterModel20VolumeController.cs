@@ -4,7 +4,7 @@ namespace PelraRo.FastWaterModel20 {
     public class FastWaterModel20VolumeController : MonoBehaviour {
         public Material m;
 
-        void OnAwake() {
+        void Awake() {
             var r = GetComponent<Renderer>() ?? GetComponentInChildren<Renderer>();
             m = r.sharedMaterial;
         }
