@@ -312,7 +312,7 @@ public class PortsManager : MonoBehaviour
     /// Destroy takes effect at the end of the frame, so waiting one frame makes sure the old child
     /// is gone before a new one is added under the same parent.
     /// </summary>
-    private IEnumerator DestroyBoat(Transform _parent)
+    private IEnumerator DestroyParkingSpace(Transform _parent)
     {
         if (_parent.childCount > 0)
         {
@@ -323,7 +323,7 @@ public class PortsManager : MonoBehaviour
 
     private IEnumerator InstantiateParkingSpace(Transform _parent)
     {
-        yield return StartCoroutine(DestroyBoat(_parent));
+        yield return StartCoroutine(DestroyParkingSpace(_parent));
 
         var parkingObject = Instantiate(Resources.Load("ParkingSpaces/" + "ParkingSpot")) as GameObject;
         parkingObject.transform.SetParent(_parent);
@@ -367,11 +367,7 @@ public class PortsManager : MonoBehaviour
 
     private float CalculateDistance(Vector3 boatPos, Vector3 portPos)
     {
-        float distance = 0;
-
-        distance = Vector3.Distance(boatPos, portPos);
-
-        return distance;
+        return Vector3.Distance(boatPos, portPos);
     }
 
     /// <summary>
@@ -589,12 +585,12 @@ public class PortsManager : MonoBehaviour
     /// Only a successful load replaces portBuildings; after a failure the previous port's graphics
     /// stay in place.
     /// </summary>
-    private void LoadComplete(PortGraphics arg0, SaveResult arg1, string arg2)
+    private void LoadComplete(PortGraphics data, SaveResult result, string message)
     {
-        if (arg1 == SaveResult.Success)
-            portBuildings = arg0;
+        if (result == SaveResult.Success)
+            portBuildings = data;
         else
-            Debug.Log(arg0 + " " + arg1 + " " + arg2);
+            Debug.Log(data + " " + result + " " + message);
     }
 
     /// <summary>
