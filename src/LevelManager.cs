@@ -398,7 +398,7 @@ public class LevelManager : MonoBehaviour
         GameStatus.SaveGameStatus(false);
     }
 
-    private void UpdateInput(bool _lights,  float acc = 0, float leftSideAcc = 0, float rightSideAcc = 0)
+    private void UpdateInput(bool _lights,  float acc = 0, float frontAcc = 0, float backAcc = 0)
     {
         //stop engine sound +update input+play new engine sound
         if (userInput != null)
@@ -426,7 +426,7 @@ public class LevelManager : MonoBehaviour
 
         //update UserInput
         inGameInterface.UpdateInput(inputOption);
-        userInput.InitializeInput(inGameInterface.GetMainEngienScript(), inGameInterface.GetFrontEngienScript(), inGameInterface.GetBackEngienScript(), _lights, Singleton<GameManager>.Instance.SettingsManager.TiltSensitivity , acc, leftSideAcc, rightSideAcc);
+        userInput.InitializeInput(inGameInterface.GetMainEngienScript(), inGameInterface.GetFrontEngienScript(), inGameInterface.GetBackEngienScript(), _lights, Singleton<GameManager>.Instance.SettingsManager.TiltSensitivity , acc, frontAcc, backAcc);
         userInput.UpdateTilt(tiltValue);
         inputProperties = userInput.GetUserInput();
     }

@@ -25,13 +25,13 @@ public class WheelInput : GenericInput
     /// <summary>
     /// The wheel centre is needed in screen space because touch angles are measured around it.
     /// </summary>
-    public override void InitializeInput(AccelerationScript mainEngineScript, AccelerationScript frontEngineScript, AccelerationScript backEngineScript, bool lights, float _tiltSensitivity, float acc = 0, float leftSideAcc = 0, float rightSideAcc = 0)
+    public override void InitializeInput(AccelerationScript mainEngineScript, AccelerationScript frontEngineScript, AccelerationScript backEngineScript, bool lights, float _tiltSensitivity, float acc = 0, float frontAcc = 0, float backAcc = 0)
     {
         // Requires objects named "SteeringWheel" and "CanvasCamera" in the scene, or this throws.
         wheelGraphic = GameObject.Find("SteeringWheel");
         centerOfWheel = GeneralFunctions.WorldToScreen(wheelGraphic.transform.position, GameObject.Find("CanvasCamera").GetComponent<Camera>());
 
-        base.InitializeInput(mainEngineScript, frontEngineScript, backEngineScript, lights, _tiltSensitivity, acc, leftSideAcc, rightSideAcc);
+        base.InitializeInput(mainEngineScript, frontEngineScript, backEngineScript, lights, _tiltSensitivity, acc, frontAcc, backAcc);
     }
 
     protected override void Released(GameObject button, int id)
