@@ -39,16 +39,16 @@ public class LevelManager : MonoBehaviour
         }
     }
 
-    private AssetsLoaderManager assetsLoaded;
+    private AssetsLoaderManager assetsLoader;
     private AssetsLoaderManager AssetsLoader
     {
         get
         {
-            if(assetsLoaded == null)
+            if(assetsLoader == null)
             {
-                assetsLoaded = Singleton<GameManager>.Instance.AssetsLoader;
+                assetsLoader = Singleton<GameManager>.Instance.AssetsLoader;
             }
-            return assetsLoaded;
+            return assetsLoader;
         }
     }
 
@@ -151,7 +151,7 @@ public class LevelManager : MonoBehaviour
         // Subscribed after LoadScene, which works because additive loading completes later in the
         // frame, so the sceneLoaded callback still fires for Harbor; OnDestroy removes this
         // handler.
-        SceneManager.sceneLoaded += SceneManager_sceneLoaded; ;
+        SceneManager.sceneLoaded += SceneManager_sceneLoaded;
 
         seagullSound = gameObject.AddComponent<SeagullSound>();
 
@@ -210,9 +210,9 @@ public class LevelManager : MonoBehaviour
     /// Hides the harbour as soon as its scene arrives, so the garage stays loaded but invisible
     /// until OpenHarbor shows it.
     /// </summary>
-    private void SceneManager_sceneLoaded(Scene sceneName, LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (sceneName.name == SceneNames.Harbor.ToString())
+        if (scene.name == SceneNames.Harbor.ToString())
         {
             HarborManager.Instance.ShowHarbor(false);
         }
