@@ -1225,12 +1225,12 @@ public class LevelManager : MonoBehaviour
         return weatherManager.GetDistanceFromStorm();
     }
 
-    public float GetBoatWidth()
+    public float GetBoatLength()
     {
         return boatEngine.GetBoatDimmensionMare();
     }
 
-    public float GetBoatHeight()
+    public float GetBoatBeam()
     {
         return boatEngine.GetBoatDimmensionMica();
     }

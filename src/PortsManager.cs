@@ -335,8 +335,8 @@ public class PortsManager : MonoBehaviour
 
         parkingObject.transform.localRotation = Quaternion.identity;
 
-        // Scaled to the boat's current width and height, so changing boats needs a fresh spot.
-        parkingObject.GetComponent<ParkingScript>().ScaleParkingSpot(LevelManager.Instance.GetBoatWidth(), LevelManager.Instance.GetBoatHeight());
+        // Scaled to the boat's current length and beam, so changing boats needs a fresh spot.
+        parkingObject.GetComponent<ParkingScript>().ScaleParkingSpot(LevelManager.Instance.GetBoatLength(), LevelManager.Instance.GetBoatBeam());
     }
 
     private IEnumerator DestroySelectMission(Transform _parent)
