@@ -260,7 +260,7 @@ public class BoatEngine : MonoBehaviour
     /// <summary>
     /// True when the boat is clear of land: no side is within the damage band.
     /// </summary>
-    public bool BoatIsInCollision()
+    public bool BoatIsClearOfLand()
     {
         return clearOfLand;
     }

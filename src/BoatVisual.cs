@@ -377,7 +377,7 @@ public class BoatVisual : MonoBehaviour
     /// Runs once per frame. Bobbing is skipped while the anchor is updating, and the chain lines
     /// are emptied when it is not.
     /// </summary>
-    public void UpdateVisual(float rpm, float damage, bool updateAnchor, float boatSteering, bool isInteriorCamera, bool lightsOn, bool boatInCollision, float speed, float distance,float rainVolume, float hour)
+    public void UpdateVisual(float rpm, float life, bool updateAnchor, float boatSteering, bool isInteriorCamera, bool lightsOn, bool clearOfLand, float speed, float distance,float rainVolume, float hour)
     {
         if (!updateAnchor)
         {
@@ -385,7 +385,7 @@ public class BoatVisual : MonoBehaviour
         }
         this.rainVolume = rainVolume;
         boatSounds.UpdateSounds(Mathf.Abs(rpm), isInteriorCamera,distance, rainVolume);
-        UpdateParticles(rpm, damage);
+        UpdateParticles(rpm, life);
         if (updateAnchor)
         {
             UpdateAnchorChain();
@@ -404,11 +404,11 @@ public class BoatVisual : MonoBehaviour
         UpdateInterior(boatSteering);
         ActivateLights(lightsOn);
 
-        // The shallow-water damage sound plays only when speed is above 1 and the boat is not in
-        // collision.
+        // The shallow-water damage sound plays only when speed is above 1 and the boat is not
+        // clear of land.
         if (speed > 1)
         {
-            DamageShallowWaterSound(!boatInCollision);
+            DamageShallowWaterSound(!clearOfLand);
         }
         else
         {
@@ -488,17 +488,17 @@ public class BoatVisual : MonoBehaviour
         boatGraphic.localPosition = new Vector3(boatGraphic.localPosition.x, oscillation / (7 - 6.1f * rainVolume), boatGraphic.localPosition.z);
         boatGraphic.localEulerAngles = new Vector3(-oscillation / (3 - 2.1f * rainVolume), boatGraphic.localEulerAngles.y, oscillation / (3 - 2.1f * rainVolume));
     }
-    void UpdateParticles(float rpm, float damage)
+    void UpdateParticles(float rpm, float life)
     {
         // Damage smoke grows as Life drops. For example, with Life 25 of 100 the emitter runs at
         // 75% of its authored cap; at full Life it is off.
-        if (damage == DamageManager.Instance.MaxLife)
+        if (life == DamageManager.Instance.MaxLife)
         {
             mainSmokeDamageParticle.maxParticles = 0;
         }
         else
         {
-            mainSmokeDamageParticle.maxParticles = (int)(maxSmokeDamageParticle * (1 - damage / DamageManager.Instance.MaxLife));
+            mainSmokeDamageParticle.maxParticles = (int)(maxSmokeDamageParticle * (1 - life / DamageManager.Instance.MaxLife));
         }
 
         if (rpm == 0)

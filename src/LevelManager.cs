@@ -503,7 +503,7 @@ public class LevelManager : MonoBehaviour
             // when anchoring disable speed boost else update speed boost satus
          
 
-            landIsClose = !boatEngine.BoatIsInCollision();
+            landIsClose = !boatEngine.BoatIsClearOfLand();
 
             // A boost needs no nearby land or port, no docking, and both life and fuel above zero;
             // an empty tank or zero life blocks it.
