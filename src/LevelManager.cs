@@ -897,11 +897,11 @@ public class LevelManager : MonoBehaviour
         //Toggle the timeSpeed
         if (cameraManager.IsFixedCamera())
         {
-            speedBoostManager.CameraSpeedfactor = true;
+            speedBoostManager.CameraSlowDown = true;
         }
         else
         {
-            speedBoostManager.CameraSpeedfactor = false;
+            speedBoostManager.CameraSlowDown = false;
         }
 
         if (cameraManager.IsInteriorCamera())

@@ -75,7 +75,7 @@ public class SpeedBoostManager : Singleton<SpeedBoostManager>
 
     private bool cameraSlowDown;
 
-    public bool CameraSpeedfactor
+    public bool CameraSlowDown
     {
         set { cameraSlowDown = value; }
     }
