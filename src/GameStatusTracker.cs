@@ -517,18 +517,18 @@ public class GameStatusTracker : MonoBehaviour {
         return boat.boatCategory;
     }
 
-    public void BuyBoat(MyBoat boatName) {
+    public void BuyBoat(MyBoat myBoat) {
         // No duplicate check is made here. Lookups by name always use the first matching entry.
-        savedPlayerProperties.owenedBoats.Add(boatName);
+        savedPlayerProperties.owenedBoats.Add(myBoat);
         saveGameRequested = true;
     }
 
     public UpgradeVisual GetMyBoatVisualUpgrade(BoatName boat) {
         // Returns null for a boat that is not owned, so callers must handle a missing upgrade.
         if (savedPlayerProperties.owenedBoats.Count > 0) {
-            MyBoat boata = savedPlayerProperties.owenedBoats.FirstOrDefault(cond => cond.name == boat);
-            if (boata != null) {
-                return boata.upgradeVisual;
+            MyBoat myBoat = savedPlayerProperties.owenedBoats.FirstOrDefault(cond => cond.name == boat);
+            if (myBoat != null) {
+                return myBoat.upgradeVisual;
             }
 
         }
@@ -879,8 +879,8 @@ public class SpecialSounds {
     public float minVolume;
     public float maxVolume;
 
-    public SpecialSounds(AudioClip _name, Transform _parent, float _minVolume = 1, float _maxVolume = 1, float _minPitch = 1, float _maxPitch = 1, AudioSource _audioSource = null) {
-        audioClip = _name;
+    public SpecialSounds(AudioClip _audioClip, Transform _parent, float _minVolume = 1, float _maxVolume = 1, float _minPitch = 1, float _maxPitch = 1, AudioSource _audioSource = null) {
+        audioClip = _audioClip;
         audioSource = _audioSource;
         minVolume = _minVolume;
         maxVolume = _maxVolume;
