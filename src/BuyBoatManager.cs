@@ -58,7 +58,7 @@ public class BuyBoatManager : MonoBehaviour {
         flags.Add(FlagsEnum.Selvonex);
         UpgradeVisual upgradeVisual = new UpgradeVisual(bodyColors, bodyTexts, FlagsEnum.Selvonex, flags);
         // Fixed starting values shared by every granted boat.
-        MyBoat myBoat = new MyBoat(boatName, upgradeVisual, 1600f, 100f);
+        MyBoat myBoat = new MyBoat(boatName, upgradeVisual, GameStatusTracker.maxFuel, GameStatusTracker.maxLife);
         GameStatus.BuyBoat(myBoat);
         if(boatObject != null) {
             GameStatus.SelectedBoat = boatName;
