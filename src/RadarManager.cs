@@ -75,12 +75,12 @@ public class RadarManager : MonoBehaviour
         }
     }
 
-    private float portLimitinKm = 0;
+    private float portLimitDistance = 0;
     private bool portLimitReached;
     public void Initialize()
     {
         //Radar limit ---> make possible to select port
-        portLimitinKm = 200;
+        portLimitDistance = 200;
         //Calculations based on radar action range
 
         mapXScale = (mapWidth / gridWorldSize.x);
@@ -227,13 +227,10 @@ public class RadarManager : MonoBehaviour
     // ReSharper disable Unity.PerformanceAnalysis
     private Vector3 CalculateBoatMapPosition()
     {
-        Vector3 mapValues;
-
         var posX = BoatTransform.position.x - mapTransform.position.x;
         var posY = BoatTransform.position.z - mapTransform.position.z;
 
-        mapValues = new Vector3(mapXScale * posX, mapYScale * posY, 0);
-        return mapValues;
+        return new Vector3(mapXScale * posX, mapYScale * posY, 0);
     }
 
     private void UpdateDestinationPort()
@@ -343,7 +340,7 @@ public class RadarManager : MonoBehaviour
             radarDestination.localEulerAngles = new Vector3(0, 0, -signedAngle);
 
             //Will only work if port is active for this boat
-            if (distanceToDestination <= portLimitinKm && !portLimitReached)
+            if (distanceToDestination <= portLimitDistance && !portLimitReached)
             {
                 portLimitReached = true;
                 TriggerPortLimitReachedEvent();
@@ -351,9 +348,8 @@ public class RadarManager : MonoBehaviour
 
             // Example: 1500 world units appear as 150 before unit conversion.
             distanceToDestination /= 10;
-            var s = destinationPort.name + ": " +
+            distanceToDetinationText.text = destinationPort.name + ": " +
                     GeneralFunctions.GetDistance(distanceToDestination) + GeneralFunctions.GetDistanceUnit();
-            distanceToDetinationText.text = s;
 
             var distanceFromPlayerToDestination = Vector3.Distance(playerOnRadar.position, radarDestination.GetChild(0).transform.position);
             var distanceFromPlayerToDestinationPin = Vector3.Distance(playerOnRadar.position, destinationPort.transform.position);
