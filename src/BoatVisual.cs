@@ -240,8 +240,7 @@ public class BoatVisual : MonoBehaviour
     /// </summary>
     private void ColorPlaneSmallComponents(Material material)
     {
-        BodyColorComponents objectFinal = new BodyColorComponents();
-        objectFinal = bodyColorComponents.FirstOrDefault(cond => material.name.Contains(cond.type.ToString()));
+        BodyColorComponents objectFinal = bodyColorComponents.FirstOrDefault(cond => material.name.Contains(cond.type.ToString()));
         if (objectFinal == null)
         {
             return;

@@ -45,7 +45,6 @@ public class MissionProperties : MonoBehaviour {
     distanceText.text =
         GeneralFunctions.GetDistance(missionInfo.distance).ToString("N0") +
         GeneralFunctions.GetDistanceUnit();
-    ;
     prizeText.text = missionInfo.prize.ToString("N0");
     cargoText.text = missionInfo.cargo.ToString("N0");
 
