@@ -32,16 +32,16 @@ public class BotManager : MonoBehaviour {
     /// cells hide their bot.
     /// </summary>
     public void UpdateBots(Transform boatTransform) {
-        Vector2 _gridWorldPosition = GridPositionFromWorldPoint(boatTransform.position - new Vector3(this.transform.position.x, 0f, this.transform.position.z));
+        Vector2 _gridPosition = GridPositionFromWorldPoint(boatTransform.position - new Vector3(this.transform.position.x, 0f, this.transform.position.z));
 
         int xx = 0;
         // Cells just outside the grid (the player on an edge cell) hide their bot.
-        for(int x = (int)_gridWorldPosition.x - 1; x <= (int)_gridWorldPosition.x + 1; x++) {
+        for(int x = (int)_gridPosition.x - 1; x <= (int)_gridPosition.x + 1; x++) {
             int yy = 0;
-            for(int y = (int)_gridWorldPosition.y - 1; y <= (int)_gridWorldPosition.y + 1; y++) {
+            for(int y = (int)_gridPosition.y - 1; y <= (int)_gridPosition.y + 1; y++) {
                 Node _node = (x >= 0 && x < gridSizeX && y >= 0 && y < gridSizeY) ? GetNodePosition(new Vector2(x, y)) : null;
                 if(_node != null && _node.walkable) {
-                    if(x != _gridWorldPosition.x || y != _gridWorldPosition.y) {
+                    if(x != _gridPosition.x || y != _gridPosition.y) {
                         // A bot is only moved when its slot's cell changes or it was hidden, so
                         // bots stay put instead of jumping every update.
                         if(botsList[xx][yy].positionGrid != new Vector2(x, y) || !botsList[xx][yy].bot.activeSelf) {
@@ -64,15 +64,15 @@ public class BotManager : MonoBehaviour {
         for(int i = 0; i < 3; i++ ) {
             List<BotPosition> _positionList = new List<BotPosition>();
             for(int j = 0; j < 3; j++) {
-                BotPosition _boatPosition = new BotPosition();
+                BotPosition _botPosition = new BotPosition();
                 // Picks one of Bot_0..Bot_2 at random per slot; Random.Range with ints excludes
                 // the upper bound.
-                _boatPosition.bot = Instantiate(Resources.Load("Bots/Bot_" + Random.Range(0, botsNumber))) as GameObject;
-                _boatPosition.bot.transform.SetParent(this.transform);
-                _boatPosition.bot.SetActive(false);
-                _boatPosition.positionGrid = Vector2.zero;
+                _botPosition.bot = Instantiate(Resources.Load("Bots/Bot_" + Random.Range(0, botsNumber))) as GameObject;
+                _botPosition.bot.transform.SetParent(this.transform);
+                _botPosition.bot.SetActive(false);
+                _botPosition.positionGrid = Vector2.zero;
 
-                _positionList.Add(_boatPosition);
+                _positionList.Add(_botPosition);
             }
 
             botsList.Add(_positionList);
