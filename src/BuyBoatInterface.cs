@@ -527,35 +527,35 @@ public class BuyBoatInterface : GenericInterfaceController
 			// its boats have all been seen.
 			if (container > 0)
 			{
-				CategoryButton test0 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
-				test0.newBoatSymbol.SetActive(true);
+				CategoryButton containerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
+				containerButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test0 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
-				test0.newBoatSymbol.SetActive(false);
+				CategoryButton containerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
+				containerButton.newBoatSymbol.SetActive(false);
 			}
 
 			if (cruise > 0)
 			{
-				CategoryButton test1 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
-				test1.newBoatSymbol.SetActive(true);
+				CategoryButton cruiseButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
+				cruiseButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test1 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
-				test1.newBoatSymbol.SetActive(false);
+				CategoryButton cruiseButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
+				cruiseButton.newBoatSymbol.SetActive(false);
 			}
 
 			if (tanker > 0)
 			{
-				CategoryButton test2 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
-				test2.newBoatSymbol.SetActive(true);
+				CategoryButton tankerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
+				tankerButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test2 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
-				test2.newBoatSymbol.SetActive(false);
+				CategoryButton tankerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
+				tankerButton.newBoatSymbol.SetActive(false);
 			}
 		}
 		else
