@@ -693,8 +693,8 @@ public class BuyBoatInterface : GenericInterfaceController
 			
 			// Sliders expect 0..1, so boat life is read on a 0..100 scale and fuel on a 0..1600
 			// scale.
-			damageBar.slider.value = GameStatus.GetBoatLife(currentBoat) / 100f;
-			fuelBar.slider.value = GameStatus.GetBoatFuel(currentBoat) / 1600f;
+			damageBar.slider.value = GameStatus.GetBoatLife(currentBoat) / GameStatusTracker.maxLife;
+			fuelBar.slider.value = GameStatus.GetBoatFuel(currentBoat) / GameStatusTracker.maxFuel;
 		}
 		else
 		{
