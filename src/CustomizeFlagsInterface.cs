@@ -226,8 +226,7 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
   }
 
   Sprite SwitchFlagSprite(FlagsEnum flag) {
-    Sprite flagSprite = Resources.Load<Sprite>("FlagsSprites/" + flag.ToString());
-    return flagSprite;
+    return Resources.Load<Sprite>("FlagsSprites/" + flag.ToString());
   }
 
   void CanBuyFlag () {

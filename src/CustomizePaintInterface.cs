@@ -104,9 +104,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	/// the material name; materials with no match are left alone.
 	/// </summary>
 	void ColorPlaneSmallComponents (Material material) {
-		BodyColorComponents colorComponent = new BodyColorComponents ();
-
-		colorComponent = (from cond in bodyColorComponents where material.name.Contains(cond.type.ToString()) select cond).FirstOrDefault();
+		BodyColorComponents colorComponent = (from cond in bodyColorComponents where material.name.Contains(cond.type.ToString()) select cond).FirstOrDefault();
 
 		if (colorComponent == null) {
 			return;
