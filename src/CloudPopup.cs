@@ -41,13 +41,13 @@ public class CloudPopup : GenericPopup {
         }
         if (button.name == "LoginButton")
         {
-            Singleton<GameManager>.Instance.FbFunctions.CallFBLogin(Func, FailFunc);
+            Singleton<GameManager>.Instance.FbFunctions.CallFBLogin(LoginComplete, LoginFailed);
         }
     }
-    void Func()
+    void LoginComplete()
     {
     }
-    void FailFunc()
+    void LoginFailed()
     {
     }
 
