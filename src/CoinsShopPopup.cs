@@ -89,8 +89,8 @@ public class CoinsShopPopup : GenericPopup
     public override void Start()
     {
         base.Start();
-        onCanWatchRewardedVideoInDollarsShop += DollarsShopPopup_onCanWatchRewardedVideoInDollarsShop;//add listener for rewarded watched notification in dollars shop
-        onCanWatchRewardedVideoInCoinsShop += DollarsShopPopup_onCanWatchRewardedVideoInCoinsShop;
+        onCanWatchRewardedVideoInDollarsShop += CoinsShopPopup_onCanWatchRewardedVideoInDollarsShop;//add listener for rewarded watched notification in dollars shop
+        onCanWatchRewardedVideoInCoinsShop += CoinsShopPopup_onCanWatchRewardedVideoInCoinsShop;
         freeCoinsElement = rewardButtonCoins.gameObject.GetComponent<ShopProductElement>();
         freeCreditsElement = rewardButtonCredits.gameObject.GetComponent<ShopProductElement>();
         CheckTimeForRewardedVideoDollars();//check the for the video watched
@@ -133,7 +133,7 @@ public class CoinsShopPopup : GenericPopup
     }
 
     //called when rewarded video was watched
-    private void DollarsShopPopup_onCanWatchRewardedVideoInCoinsShop()
+    private void CoinsShopPopup_onCanWatchRewardedVideoInCoinsShop()
     {
         CancelInvoke("ShowRemainingTimeCoins");
         if (Advertisements.Instance.IsRewardVideoAvailable())
@@ -162,7 +162,7 @@ public class CoinsShopPopup : GenericPopup
         itemsHolder.GetComponent<RectTransform>().sizeDelta = new Vector2(itemsHolder.GetComponent<RectTransform>().sizeDelta.x + toAdd, itemsHolder.GetComponent<RectTransform>().sizeDelta.y);
     }
     //called when rewarded video was watched
-    private void DollarsShopPopup_onCanWatchRewardedVideoInDollarsShop()
+    private void CoinsShopPopup_onCanWatchRewardedVideoInDollarsShop()
     {
         CancelInvoke("ShowRemainingTimeDollars");
         if (Advertisements.Instance.IsRewardVideoAvailable())
@@ -512,8 +512,8 @@ public class CoinsShopPopup : GenericPopup
     public override void OnDestroy()
     {
         base.OnDestroy();
-        onCanWatchRewardedVideoInDollarsShop -= DollarsShopPopup_onCanWatchRewardedVideoInDollarsShop;
-        onCanWatchRewardedVideoInCoinsShop -= DollarsShopPopup_onCanWatchRewardedVideoInCoinsShop;
+        onCanWatchRewardedVideoInDollarsShop -= CoinsShopPopup_onCanWatchRewardedVideoInDollarsShop;
+        onCanWatchRewardedVideoInCoinsShop -= CoinsShopPopup_onCanWatchRewardedVideoInCoinsShop;
         scroolbar.onValueChanged.RemoveAllListeners();
         GameStatus.SaveGameStatus(false);
     }

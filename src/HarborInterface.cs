@@ -91,7 +91,7 @@ public class HarborInterface : GenericInterfaceController
 
         HarborManager.Instance.MoveCameraInPosition(CameraPosition.Default);
 
-        onCanWatchRewardedVideo += DailyRewardPopup_onCanWatchRewardedVideo;
+        onCanWatchRewardedVideo += HarborInterface_onCanWatchRewardedVideo;
         CheckTimeForRewardedVideo();
 
         if (GameStatus.buyBoatCategoryMissing)
@@ -135,7 +135,7 @@ public class HarborInterface : GenericInterfaceController
         xpValueText.text = GameStatus.TotalXP.ToString("N0");
     }
 
-    private void DailyRewardPopup_onCanWatchRewardedVideo()
+    private void HarborInterface_onCanWatchRewardedVideo()
     {
         // Stops the 0.3 s countdown refresh so it no longer overwrites the "Watch Video" label.
         CancelInvoke();
@@ -345,6 +345,6 @@ public class HarborInterface : GenericInterfaceController
     public override void OnDestroy()
     {
         base.OnDestroy();
-        onCanWatchRewardedVideo -= DailyRewardPopup_onCanWatchRewardedVideo;
+        onCanWatchRewardedVideo -= HarborInterface_onCanWatchRewardedVideo;
     }
 }
