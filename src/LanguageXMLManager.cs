@@ -45,13 +45,13 @@ public class LanguageXMLManager
 
         // Rows are the children of the document's first node, so the XML must not start with a
         // declaration or comment.
-        XmlNode s = doc.FirstChild;
+        XmlNode root = doc.FirstChild;
         
         string[] languages = System.Enum.GetNames(typeof(SuportedLanguages));
 
-        for (int i = 0; i < s.ChildNodes.Count; i++)
+        for (int i = 0; i < root.ChildNodes.Count; i++)
         {
-            var nodes = s.ChildNodes[i].Attributes;
+            var attributes = root.ChildNodes[i].Attributes;
 
             XMLColumns xmlCol = new XMLColumns();
 
@@ -63,21 +63,21 @@ public class LanguageXMLManager
                 xmlCol.languageInfo.Add(new LanguageInfo((SuportedLanguages)System.Enum.Parse(typeof(SuportedLanguages), languages[j]), string.Empty));
             }
 
-            for (int k = 0; k < nodes.Count; k++)
+            for (int k = 0; k < attributes.Count; k++)
             {
                 // Matching uses Contains, so any attribute name that includes a language name
                 // fills that language; the first match wins.
-                if (nodes[k].LocalName.Contains("StringID"))
+                if (attributes[k].LocalName.Contains("StringID"))
                 {
-                    xmlCol.stringID = nodes[k].Value;
+                    xmlCol.stringID = attributes[k].Value;
                 }
                 else
                 {
                     for (int l = 0; l < languages.Length; l++)
                     {
-                        if (nodes[k].LocalName.Contains(languages[l]))
+                        if (attributes[k].LocalName.Contains(languages[l]))
                         {                          
-                             xmlCol.languageInfo[l].text = nodes[k].Value;
+                             xmlCol.languageInfo[l].text = attributes[k].Value;
                              // Ends the inner loop after the first match.
                              l = languages.Length;
                         }
