@@ -527,35 +527,35 @@ public class BuyBoatInterface : GenericInterfaceController
 			// its boats have all been seen.
 			if (container > 0)
 			{
-				CategoryButton test0 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
-				test0.newBoatSymbol.SetActive(true);
+				CategoryButton containerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
+				containerButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test0 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
-				test0.newBoatSymbol.SetActive(false);
+				CategoryButton containerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Container);
+				containerButton.newBoatSymbol.SetActive(false);
 			}
 
 			if (cruise > 0)
 			{
-				CategoryButton test1 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
-				test1.newBoatSymbol.SetActive(true);
+				CategoryButton cruiseButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
+				cruiseButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test1 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
-				test1.newBoatSymbol.SetActive(false);
+				CategoryButton cruiseButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Cruise);
+				cruiseButton.newBoatSymbol.SetActive(false);
 			}
 
 			if (tanker > 0)
 			{
-				CategoryButton test2 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
-				test2.newBoatSymbol.SetActive(true);
+				CategoryButton tankerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
+				tankerButton.newBoatSymbol.SetActive(true);
 			}
 			else
 			{
-				CategoryButton test2 = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
-				test2.newBoatSymbol.SetActive(false);
+				CategoryButton tankerButton = categoryButton.FirstOrDefault(cond => cond.category == BoatCategory.Tanker);
+				tankerButton.newBoatSymbol.SetActive(false);
 			}
 		}
 		else
@@ -693,8 +693,8 @@ public class BuyBoatInterface : GenericInterfaceController
 			
 			// Sliders expect 0..1, so boat life is read on a 0..100 scale and fuel on a 0..1600
 			// scale.
-			damageBar.slider.value = GameStatus.GetBoatLife(currentBoat) / 100f;
-			fuelBar.slider.value = GameStatus.GetBoatFuel(currentBoat) / 1600f;
+			damageBar.slider.value = GameStatus.GetBoatLife(currentBoat) / GameStatusTracker.maxLife;
+			fuelBar.slider.value = GameStatus.GetBoatFuel(currentBoat) / GameStatusTracker.maxFuel;
 		}
 		else
 		{
