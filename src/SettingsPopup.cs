@@ -69,28 +69,27 @@ public class SettingsPopup : GenericPopup
     void UpdateUnitsValue(int val)
 	{
 		int numberOfUnits = System.Enum.GetValues(typeof(Metrics)).Length;
-		// The name says language, but these locals hold the units setting.
-		Metrics currentLanguage = SettingsManager.Metric;
+		Metrics currentUnit = SettingsManager.Metric;
 
-		int intCurrentLanguage = (int)currentLanguage;
-		intCurrentLanguage += val;
+		int intCurrentUnit = (int)currentUnit;
+		intCurrentUnit += val;
 		
-		if (intCurrentLanguage >= numberOfUnits)
-			intCurrentLanguage = 0;
-		else if (intCurrentLanguage < 0)
-			intCurrentLanguage = (numberOfUnits - 1);
+		if (intCurrentUnit >= numberOfUnits)
+			intCurrentUnit = 0;
+		else if (intCurrentUnit < 0)
+			intCurrentUnit = (numberOfUnits - 1);
 
-		currentLanguage = (Metrics)intCurrentLanguage;
+		currentUnit = (Metrics)intCurrentUnit;
 
 		// Any unit that is neither Metric nor Imperial is shown as knots.
-		if (currentLanguage == Metrics.Metric)
+		if (currentUnit == Metrics.Metric)
             unitsStructure.value.text = "KMH";
-        else if (currentLanguage == Metrics.Imperial)
+        else if (currentUnit == Metrics.Imperial)
             unitsStructure.value.text = "MPH";
         else
             unitsStructure.value.text = "KNOTS";
 
-        SettingsManager.Metric = currentLanguage;
+        SettingsManager.Metric = currentUnit;
     }
     #endregion
 
