@@ -129,7 +129,7 @@ public class SettingsPopup : GenericPopup
 
     void UpdateSteeringValue(int val)
     {
-        int length = (int)System.Enum.GetValues(typeof(InputOptions)).Length;
+        int length = System.Enum.GetValues(typeof(InputOptions)).Length;
         InputOptions value = SettingsManager.SelectedInput;
 
         int tempVal = (int)value;
@@ -187,7 +187,7 @@ public class SettingsPopup : GenericPopup
     
     void UpdateGraphicsValue(int val)
     {
-        int length = (int)System.Enum.GetValues(typeof(QualityLevel)).Length;
+        int length = System.Enum.GetValues(typeof(QualityLevel)).Length;
         QualityLevel value = SettingsManager.QualityLevel;
 
         int tempVal = (int)value;
@@ -216,7 +216,7 @@ public class SettingsPopup : GenericPopup
     void UpdateResolutionValue(int val)
     {
         // Resolution uses the QualityLevel enum for both its size and its labels.
-        int length = (int)System.Enum.GetValues(typeof(QualityLevel)).Length;
+        int length = System.Enum.GetValues(typeof(QualityLevel)).Length;
         QualityLevel value = SettingsManager.ResolutionLevel;
 
         int tempVal = (int)value;
