@@ -182,7 +182,7 @@ public class SelectMissionPopup : GenericPopup
             GameStatus.missionInfo.RemoveRange(maxNumberOfMission, GameStatus.missionInfo.Count - maxNumberOfMission);
             return;
         }
-        int id5 = 0;
+        int oilRigSortOrder = 0;
         int numberOfMissionCategoriesToChange = 0;
         if (!isOilRig)
         {
@@ -216,7 +216,7 @@ public class SelectMissionPopup : GenericPopup
                     counter++;
                     index++;
                     if (newCatPos == 0)
-                        id5 = 1;
+                        oilRigSortOrder = 1;
                 }
                 else
                 {
@@ -245,7 +245,7 @@ public class SelectMissionPopup : GenericPopup
                     counter++;
                     index++;
                     if (newCatPva == 0)
-                        id5 = 2;
+                        oilRigSortOrder = 2;
                 }
                 else
                 {
@@ -256,7 +256,7 @@ public class SelectMissionPopup : GenericPopup
         else
         {
             // At an oil rig no categories are moved and every job becomes a Tanker job.
-            id5 = 0;
+            oilRigSortOrder = 0;
             for (int i = 0; i < GameStatus.missionInfo.Count; i++)
             {
                 GameStatus.missionInfo[i].sortOrder = 0;
@@ -272,7 +272,7 @@ public class SelectMissionPopup : GenericPopup
             // landed on category 0, or group 0 if none did.
             if (GameStatus.missionInfo[i].isOilRig)
             {
-                GameStatus.missionInfo[i].sortOrder = id5;
+                GameStatus.missionInfo[i].sortOrder = oilRigSortOrder;
                 GameStatus.missionInfo[i].category = BoatCategory.Tanker;
                 SetCargoCapacity(GameStatus.missionInfo[i], GameStatus.missionInfo[i].category);
                 GameStatus.missionInfo[i].prize = PrizeManager.GetPrize(GameStatus.missionInfo[i].distance, true);
