@@ -93,7 +93,7 @@ public class SettingsManager : MonoBehaviour
             // scaled resolution later.
             var defaultSettings = new SettingsProperties(1, Metrics.Knots,
                 new DeviceResolution(Screen.width, Screen.height),
-                new Quality(QualityLevel.Medium, QualityLevel.Medium), SetDefaultLanguage(),
+                new Quality(QualityLevel.Medium, QualityLevel.Medium), GetDefaultLanguage(),
                 InputOptions.Arrows, 1);
             QualitySettings.SetQualityLevel(1);
             autoSet = true;
@@ -107,7 +107,7 @@ public class SettingsManager : MonoBehaviour
         return GameStatus.GetSavedGameProperties().settings;
     }
 
-    private SuportedLanguages SetDefaultLanguage()
+    private SuportedLanguages GetDefaultLanguage()
     {
         return LanguageDetection.GetDeviceLanguage();
     }
