@@ -12,7 +12,7 @@ public class NewGamePopup : GenericPopup
     public override void Start()
     {
         base.Start();
-        newGameText.text = newGameText.text = TextLoaderManager.GetText(TextIds.New.ToString()) + " " + TextLoaderManager.GetText(TextIds.Game.ToString());
+        newGameText.text = TextLoaderManager.GetText(TextIds.New.ToString()) + " " + TextLoaderManager.GetText(TextIds.Game.ToString());
         mainText.text = TextLoaderManager.GetText(TextIds.YourProgressWillBeLost.ToString()); 
         yesText.text = TextLoaderManager.GetText(TextIds.Yes.ToString());
         noText.text = TextLoaderManager.GetText(TextIds.No.ToString());
