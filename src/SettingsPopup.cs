@@ -69,28 +69,27 @@ public class SettingsPopup : GenericPopup
     void UpdateUnitsValue(int val)
 	{
 		int numberOfUnits = System.Enum.GetValues(typeof(Metrics)).Length;
-		// The name says language, but these locals hold the units setting.
-		Metrics currentLanguage = SettingsManager.Metric;
+		Metrics currentUnit = SettingsManager.Metric;
 
-		int intCurrentLanguage = (int)currentLanguage;
-		intCurrentLanguage += val;
+		int intCurrentUnit = (int)currentUnit;
+		intCurrentUnit += val;
 		
-		if (intCurrentLanguage >= numberOfUnits)
-			intCurrentLanguage = 0;
-		else if (intCurrentLanguage < 0)
-			intCurrentLanguage = (numberOfUnits - 1);
+		if (intCurrentUnit >= numberOfUnits)
+			intCurrentUnit = 0;
+		else if (intCurrentUnit < 0)
+			intCurrentUnit = (numberOfUnits - 1);
 
-		currentLanguage = (Metrics)intCurrentLanguage;
+		currentUnit = (Metrics)intCurrentUnit;
 
 		// Any unit that is neither Metric nor Imperial is shown as knots.
-		if (currentLanguage == Metrics.Metric)
+		if (currentUnit == Metrics.Metric)
             unitsStructure.value.text = "KMH";
-        else if (currentLanguage == Metrics.Imperial)
+        else if (currentUnit == Metrics.Imperial)
             unitsStructure.value.text = "MPH";
         else
             unitsStructure.value.text = "KNOTS";
 
-        SettingsManager.Metric = currentLanguage;
+        SettingsManager.Metric = currentUnit;
     }
     #endregion
 
@@ -130,7 +129,7 @@ public class SettingsPopup : GenericPopup
 
     void UpdateSteeringValue(int val)
     {
-        int length = (int)System.Enum.GetValues(typeof(InputOptions)).Length;
+        int length = System.Enum.GetValues(typeof(InputOptions)).Length;
         InputOptions value = SettingsManager.SelectedInput;
 
         int tempVal = (int)value;
@@ -188,7 +187,7 @@ public class SettingsPopup : GenericPopup
     
     void UpdateGraphicsValue(int val)
     {
-        int length = (int)System.Enum.GetValues(typeof(QualityLevel)).Length;
+        int length = System.Enum.GetValues(typeof(QualityLevel)).Length;
         QualityLevel value = SettingsManager.QualityLevel;
 
         int tempVal = (int)value;
@@ -217,7 +216,7 @@ public class SettingsPopup : GenericPopup
     void UpdateResolutionValue(int val)
     {
         // Resolution uses the QualityLevel enum for both its size and its labels.
-        int length = (int)System.Enum.GetValues(typeof(QualityLevel)).Length;
+        int length = System.Enum.GetValues(typeof(QualityLevel)).Length;
         QualityLevel value = SettingsManager.ResolutionLevel;
 
         int tempVal = (int)value;
