@@ -6,9 +6,3 @@ public enum BannerPosition
     TOP,
     BOTTOM
 }
-
-public enum BannerType
-{
-    Banner,
-    SmartBanner
-}
