@@ -154,9 +154,9 @@ public class ExteriorCamera : GenericCameraScript
         rotateAroundTransform.transform.rotation = Quaternion.LookRotation(cameraDirection);
     }
 
-    public override void Follow(float velocity, float acceleration, float distanceaaaa)
+    public override void Follow(float velocity, float acceleration, float distance)
     {
-        base.Follow(velocity, acceleration, distanceaaaa);
+        base.Follow(velocity, acceleration, distance);
 
 
         // GetLookAtFocar reads this object's local z, so the world position copied here gives the
