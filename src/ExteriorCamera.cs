@@ -20,8 +20,8 @@ public class ExteriorCamera : GenericCameraScript
     private float frontFocar;
 
     private float initialInputZoom;
-    private float radius;
-    private float initialRadius;
+    private float orbitAngle;
+    private float initialOrbitAngle;
 
     private float maxRotationOnX;
     private float initialSemiaxaMicaHeight;
@@ -52,7 +52,7 @@ public class ExteriorCamera : GenericCameraScript
 
         // The start angle is 90 degrees; SetCameraAtStart can replace it, and the smooth reset
         // returns to whatever value was stored last.
-        radius = initialRadius = 90f;
+        orbitAngle = initialOrbitAngle = 90f;
 
         this.SetTarget(target.transform);
 
@@ -134,7 +134,7 @@ public class ExteriorCamera : GenericCameraScript
     {
         base.SetCameraAtStart(angle);
         this.transform.position = target.position;
-        radius = initialRadius = angle;
+        orbitAngle = initialOrbitAngle = angle;
 
         // The point sits on an ellipse around the boat and is then turned by the boat's yaw so the
         // angle stays relative to the boat's heading.
@@ -179,13 +179,13 @@ public class ExteriorCamera : GenericCameraScript
             || (semiaxaMare != initialSemiaxaMare)
             || (heightSemiaxaMica != initialSemiaxaMicaHeight)
             || (heightSemiaxaMare != initialSemiaxaMareHeight)
-            || (radius != initialRadius))
+            || (orbitAngle != initialOrbitAngle))
         {
             semiaxaMica = Mathf.MoveTowards(semiaxaMica, initialSemiaxaMica, Time.deltaTime * resetSpeed);
             semiaxaMare = Mathf.MoveTowards(semiaxaMare, initialSemiaxaMare, Time.deltaTime * resetSpeed);
             heightSemiaxaMica = Mathf.MoveTowards(heightSemiaxaMica, initialSemiaxaMicaHeight, Time.deltaTime * resetSpeed);
             heightSemiaxaMare = Mathf.MoveTowards(heightSemiaxaMare, initialSemiaxaMareHeight, Time.deltaTime * resetSpeed);
-            radius = Mathf.MoveTowards(radius, initialRadius, Time.deltaTime * resetSpeed);
+            orbitAngle = Mathf.MoveTowards(orbitAngle, initialOrbitAngle, Time.deltaTime * resetSpeed);
 
             yield return null;
         }
@@ -224,7 +224,7 @@ public class ExteriorCamera : GenericCameraScript
             inputLocal.y = 0;
 
 
-        float radius1 = radius;
+        float smoothedOrbitAngle = orbitAngle;
 
         // Vertical drag raises both heights together, held between their start values and start
         // values plus maxRotationOnX.
@@ -253,13 +253,13 @@ public class ExteriorCamera : GenericCameraScript
 
         // inputMultiplier is set by GetLookAtFocar; off either end of the boat it is 4, making the
         // camera sweep faster around the bow and stern.
-        radius += (-inputLocal.y / 14) * inputMultiplier;
+        orbitAngle += (-inputLocal.y / 14) * inputMultiplier;
     
         // The modulo keeps the angle in (-360, 360); its sign follows the drag direction.
-        radius %= 360;
-        radius1 = Mathf.Lerp(radius1, radius, Time.deltaTime * 10);
-        float newPositionCamZ1 = semiaxaMica * Mathf.Cos(radius1 * Mathf.Deg2Rad);
-        float newPositionCamX1 = -semiaxaMare * Mathf.Sin(radius1 * Mathf.Deg2Rad);
+        orbitAngle %= 360;
+        smoothedOrbitAngle = Mathf.Lerp(smoothedOrbitAngle, orbitAngle, Time.deltaTime * 10);
+        float newPositionCamZ1 = semiaxaMica * Mathf.Cos(smoothedOrbitAngle * Mathf.Deg2Rad);
+        float newPositionCamX1 = -semiaxaMare * Mathf.Sin(smoothedOrbitAngle * Mathf.Deg2Rad);
 
         float angleInRad = -target.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 
