@@ -258,16 +258,16 @@ public class ExteriorCamera : GenericCameraScript
         // The modulo keeps the angle in (-360, 360); its sign follows the drag direction.
         orbitAngle %= 360;
         smoothedOrbitAngle = Mathf.Lerp(smoothedOrbitAngle, orbitAngle, Time.deltaTime * 10);
-        float newPositionCamZ1 = semiaxaMica * Mathf.Cos(smoothedOrbitAngle * Mathf.Deg2Rad);
-        float newPositionCamX1 = -semiaxaMare * Mathf.Sin(smoothedOrbitAngle * Mathf.Deg2Rad);
+        float newPosCamX = semiaxaMica * Mathf.Cos(smoothedOrbitAngle * Mathf.Deg2Rad);
+        float newPosCamZ = -semiaxaMare * Mathf.Sin(smoothedOrbitAngle * Mathf.Deg2Rad);
 
         float angleInRad = -target.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 
         float cosRot = Mathf.Cos(angleInRad);
         float sinRot = Mathf.Sin(angleInRad);
 
-        float newPositionCamX = newPositionCamZ1 * cosRot - newPositionCamX1 * sinRot;
-        float newPositionCamZ = newPositionCamZ1 * sinRot + newPositionCamX1 * cosRot;
+        float newPositionCamX = newPosCamX * cosRot - newPosCamZ * sinRot;
+        float newPositionCamZ = newPosCamX * sinRot + newPosCamZ * cosRot;
 
         Vector3 cameraDirection = lookAtFocarRotation.transform.position - rotateAroundTransform.transform.position;
         Quaternion rotation = Quaternion.LookRotation(cameraDirection);
