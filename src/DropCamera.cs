@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class DropCamera : GenericCameraScript
 {
-    public override void InitializeCamera(Transform plane, QualityLevel qualityLevel, Transform listenerHolder, CameraProperties camProperties, float _boatDimmensionMare, float _boatDimmensionMica, float _backFocar, float _frontFocar)
+    public override void InitializeCamera(Transform target, QualityLevel qualityLevel, Transform listenerHolder, CameraProperties camProperties, float _boatDimmensionMare, float _boatDimmensionMica, float _backFocar, float _frontFocar)
     {
-        base.InitializeCamera(plane, qualityLevel, listenerHolder, camProperties, _boatDimmensionMare, _boatDimmensionMica, _backFocar, _frontFocar);
-        this.SetTarget(plane.transform);
+        base.InitializeCamera(target, qualityLevel, listenerHolder, camProperties, _boatDimmensionMare, _boatDimmensionMica, _backFocar, _frontFocar);
+        this.SetTarget(target.transform);
         // Needs the target set first, because the reset reads its position and rotation.
         ResetCameraPosition();
     }

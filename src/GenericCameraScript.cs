@@ -43,7 +43,7 @@ public abstract class GenericCameraScript : MonoBehaviour
     #region FOR OVERRIDE FUNCTIONS
 
     // Sets up camera for a set player
-    public virtual void InitializeCamera(Transform plane, QualityLevel qualityLevel, Transform listenerHolder, CameraProperties camProperties, float _boatDimmensionMare, float _boatDimmensionMica, float _backFocar, float _frontFocar)
+    public virtual void InitializeCamera(Transform target, QualityLevel qualityLevel, Transform listenerHolder, CameraProperties camProperties, float _boatDimmensionMare, float _boatDimmensionMica, float _backFocar, float _frontFocar)
     {
         SetCameraLayers(qualityLevel);
         audioListener = listenerHolder;
