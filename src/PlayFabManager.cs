@@ -44,7 +44,7 @@ public class PlayFabManager : MonoBehaviour
                                             {
 
                                             },
-                                            (obj) =>
+                                            (error) =>
                                             {
                                             });
     }
@@ -67,15 +67,15 @@ public class PlayFabManager : MonoBehaviour
             };
 
             PlayFabClientAPI.LoginWithFacebook(request,
-                (obj) =>
+                (result) =>
                 {
-                    LoginFacebookSucces(obj);
+                    LoginFacebookSucces(result);
                     print("LOGAT CU SUCCES PE PLAYFAB");
                 },
-                (obj) =>
+                (error) =>
                 {
                     print("FAIL LA LOGIN PE PLAYFAB");
-                    LoginFacebookFail(obj);
+                    LoginFacebookFail(error);
 
                 });
         }
@@ -90,14 +90,14 @@ public class PlayFabManager : MonoBehaviour
         TriggerCloudOperation(Operation.Login, ResultOperation.Fail);
     }
 
-    private void LoginFacebookFail(PlayFabError obj)
+    private void LoginFacebookFail(PlayFabError error)
     {
         TriggerCloudOperation(Operation.Login, ResultOperation.Fail);
     }
 
-    private void LoginFacebookSucces(LoginResult obj)
+    private void LoginFacebookSucces(LoginResult result)
     {
-        playFabID = obj.PlayFabId;
+        playFabID = result.PlayFabId;
 
         // After logging in, the operation the player asked for is resumed, which is why
         // currentOperation is set before the login starts.
@@ -144,14 +144,14 @@ public class PlayFabManager : MonoBehaviour
         }
     }
 
-    private void SaveOnCloudError(PlayFabError obj)
+    private void SaveOnCloudError(PlayFabError error)
     {
         TriggerCloudOperation(Operation.Save, ResultOperation.Fail);
         print("SAVE ON CLOUD FAILLLLLLLLLLLL");
-        print(obj.ErrorMessage);
+        print(error.ErrorMessage);
     }
 
-    private void SaveOnCloudSuccess(UpdateUserDataResult obj)
+    private void SaveOnCloudSuccess(UpdateUserDataResult result)
     {
         TriggerCloudOperation(Operation.Save, ResultOperation.Success);
         print("SAVE ON CLOUD SUCCESSSSSSSS");
@@ -190,9 +190,9 @@ public class PlayFabManager : MonoBehaviour
                     GameManager.Instance.GameStatus.SetUserSavedProperties(data);
                 }
                 LoadFromCloudSuccess(result);
-            }, (obj) =>
+            }, (error) =>
             {
-                LoadFromCloudFail(obj);
+                LoadFromCloudFail(error);
             });
         }
         else
@@ -201,11 +201,11 @@ public class PlayFabManager : MonoBehaviour
         }
     }
 
-    private void LoadFromCloudFail(PlayFabError obj)
+    private void LoadFromCloudFail(PlayFabError error)
     {
         TriggerCloudOperation(Operation.Load, ResultOperation.Fail);
         print("LOAD FROM CLOUD FAILLLLLLLLLLLLLL");
-        print(obj.ErrorMessage);
+        print(error.ErrorMessage);
     }
 
     private void LoadFromCloudSuccess(GetUserDataResult result)
