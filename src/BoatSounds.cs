@@ -168,12 +168,12 @@ public class BoatSounds : MonoBehaviour {
         finalProps.minVolume, finalProps.maxVolume, 1, 1);
     }
 
-    public void ChangeCountryAudioClip(CountryName soundType){
-        CountrySoundEffectProps countryProps = countrySoundProperties.GetSoundCategory(soundType);
+    public void ChangeCountryAudioClip(CountryName country){
+        CountrySoundEffectProps countryProps = countrySoundProperties.GetSoundCategory(country);
         // Properties are looked up before the check, but the clip is swapped only on a real
         // country change, which keeps the loop from restarting every call.
-        if (currentCountry != soundType) {
-            currentCountry = soundType;
+        if (currentCountry != country) {
+            currentCountry = country;
             countrySpecialSound.SetClip(countryProps.audioClip, true, 
             countryProps.minVolume, countryProps.maxVolume, 1, 1);
         }
@@ -221,24 +221,24 @@ public class BoatSounds : MonoBehaviour {
     /// </summary>
     void SetDefaultVolumes(){
         SoundCategory finalProps;
-        SoundCategory finalProps2;
+        SoundCategory ambientProps;
         SoundProps finalRainProps;
         SoundProps finalGenericProps;
 
         if (currentSoundPosition == SoundPosition.Exterior){
             finalProps = soundProperties.GetSoundCategory(SoundType.ExteriorEngine);
-            finalProps2 = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesExterior : SoundType.AmbientExteriorSound);
+            ambientProps = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesExterior : SoundType.AmbientExteriorSound);
             finalRainProps = genericSoundProperties.GetSoundCategory(GenericSound.RainExterior);
         } else {
             finalProps = soundProperties.GetSoundCategory(SoundType.InteriorEngine);
-            finalProps2 = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesInterior : SoundType.AmbientInteriorSound);
+            ambientProps = soundProperties.GetSoundCategory(isStorm ? SoundType.AmbientStormWavesInterior : SoundType.AmbientInteriorSound);
             finalRainProps = genericSoundProperties.GetSoundCategory(GenericSound.RainInterior);
         }
 
         engineLoopSpecialSound.SetDefaultVolumeAndPitch(finalProps.minVolume, finalProps.maxVolume, 
             finalProps.minPitch, finalProps.maxPitch);
-        ambientSpecialSound.SetDefaultVolumeAndPitch(finalProps2.minVolume, finalProps2.maxVolume, 
-            finalProps2.minPitch, finalProps2.maxPitch);
+        ambientSpecialSound.SetDefaultVolumeAndPitch(ambientProps.minVolume, ambientProps.maxVolume, 
+            ambientProps.minPitch, ambientProps.maxPitch);
 
         finalGenericProps = genericSoundProperties.GetSoundCategory(GenericSound.AmbientPortIndustrial);
         ambientPortIndustrialSpecialSound.SetDefaultVolumeAndPitch(finalGenericProps.minVolume, finalGenericProps.maxVolume, 
