@@ -303,30 +303,30 @@ public class BoatSounds : MonoBehaviour {
         }
         // Maps port distance linearly between the mute and max distances. With 20 and 40, a
         // distance of 30 gives 0.5, 20 or less gives 0 and 40 or more gives 1 once clamped below.
-        float portProximity = (1/(maxSoundDistance - muteSoundDistance)) * (distanceToClosestPort - muteSoundDistance);
+        float portDistanceFactor = (1/(maxSoundDistance - muteSoundDistance)) * (distanceToClosestPort - muteSoundDistance);
 
-        if (portProximity > 1){
-            portProximity = 1;
-        } else if (portProximity < 0){
-            portProximity = 0;
+        if (portDistanceFactor > 1){
+            portDistanceFactor = 1;
+        } else if (portDistanceFactor < 0){
+            portDistanceFactor = 0;
         }
 
-        // Unlike port proximity, this ramps from zero distance. At 80 the country ambience is
+        // Unlike the port factor, this ramps from zero distance. At 80 the country ambience is
         // silent, and at 40 it plays at half its max volume.
-        float countryProximity = distanceToClosestPort / maxSoundCountryDistance;
+        float countryDistanceFactor = distanceToClosestPort / maxSoundCountryDistance;
 
-        if (countryProximity > 1){
-            countryProximity = 1;
-        } else if (countryProximity < 0){
-            countryProximity = 0;
+        if (countryDistanceFactor > 1){
+            countryDistanceFactor = 1;
+        } else if (countryDistanceFactor < 0){
+            countryDistanceFactor = 0;
         }
 
-        ambientPortIndustrialSpecialSound.SetVolume(ambientPortIndustrialSpecialSound.maxVolume * (1 - portProximity));
+        ambientPortIndustrialSpecialSound.SetVolume(ambientPortIndustrialSpecialSound.maxVolume * (1 - portDistanceFactor));
         if (currentCountry != CountryName.None){
-            countrySpecialSound.SetVolume(countrySpecialSound.maxVolume * (1 - countryProximity));
+            countrySpecialSound.SetVolume(countrySpecialSound.maxVolume * (1 - countryDistanceFactor));
             // Seagulls are allowed only within 20% of the country range, which is under 16 units
             // with an 80 range.
-            if (countryProximity < 0.2f){
+            if (countryDistanceFactor < 0.2f){
                 LevelManager.Instance.seagullSound.AllowSound = true;
             } else {
                 LevelManager.Instance.seagullSound.AllowSound = false;
@@ -338,8 +338,8 @@ public class BoatSounds : MonoBehaviour {
         // Outside, open-sea ambience rises and harbour waves fall as the boat leaves port. Inside,
         // harbour waves are muted and the ambience plays at full max volume whatever the distance.
         if (!isInterior) {
-    	    ambientSpecialSound.SetVolume(ambientSpecialSound.maxVolume * (portProximity));
-            ambientPortWawesSpecialSound.SetVolume(ambientPortWawesSpecialSound.maxVolume * (1 - portProximity));
+    	    ambientSpecialSound.SetVolume(ambientSpecialSound.maxVolume * (portDistanceFactor));
+            ambientPortWawesSpecialSound.SetVolume(ambientPortWawesSpecialSound.maxVolume * (1 - portDistanceFactor));
         } else {
             ambientPortWawesSpecialSound.SetVolume(0);
             ambientSpecialSound.SetVolume(ambientSpecialSound.maxVolume);
