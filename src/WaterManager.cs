@@ -8,7 +8,7 @@ public class WaterManager : MonoBehaviour
     private DayTimeLightProperties dayTimeLightProperties;
     private bool updateWaterReflection;
     private bool updateWaterHorizonColor;
-    private Renderer waterMaterial;
+    private Renderer waterRenderer;
 
     public WaterManager() { }
 
@@ -19,7 +19,7 @@ public class WaterManager : MonoBehaviour
         // needs a matching prefab under Resources/Water.
         waterPlane = Instantiate(Resources.Load<GameObject>("Water/" + (WaterTiles)quality));
         dayTimeLightProperties = LevelManager.Instance.weatherManager.GetDirectionalLight().GetComponent<DayTimeLightProperties>();
-        waterMaterial = waterPlane.GetComponent<Renderer>();
+        waterRenderer = waterPlane.GetComponent<Renderer>();
         // Only low quality moves the plane and tints the horizon; other qualities keep the plane
         // where it was spawned.
         if (quality == QualityLevel.Low)
@@ -34,7 +34,7 @@ public class WaterManager : MonoBehaviour
         if (updateWaterPosition)
             waterPlane.transform.position = new Vector3(position.x, 0, position.z);
         if (updateWaterHorizonColor)
-            waterMaterial.material.SetColor("_HorizonColor", dayTimeLightProperties.GetWaterHorizonColor(LevelManager.Instance.gameTimeManager.GetHourOfDay()));
+            waterRenderer.material.SetColor("_HorizonColor", dayTimeLightProperties.GetWaterHorizonColor(LevelManager.Instance.gameTimeManager.GetHourOfDay()));
     }
 
     internal void SetWaterPosition(Vector3 position)
