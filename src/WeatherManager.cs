@@ -548,13 +548,13 @@ public class WeatherManager : MonoBehaviour
     {
         WeatherCloudsProperties tempClouds = poolingManager.GetCloud(_type,_level);
 
-        Transform boatPos = LevelManager.Instance.GetBoatTransform();
+        Transform boatTransform = LevelManager.Instance.GetBoatTransform();
 
-        Vector3 playerForward = Quaternion.AngleAxis(angle, Vector3.up) * boatPos.forward;
+        Vector3 playerForward = Quaternion.AngleAxis(angle, Vector3.up) * boatTransform.forward;
 
         playerForward *= cloudInstantiateDistance;
 
-        tempClouds.cloudPrefab.transform.position = (new Vector3(playerForward.x, 0, playerForward.z)) + boatPos.position;
+        tempClouds.cloudPrefab.transform.position = (new Vector3(playerForward.x, 0, playerForward.z)) + boatTransform.position;
         tempClouds.cloudPrefab.transform.localPosition = new Vector3(tempClouds.cloudPrefab.transform.localPosition.x,
             200,
             tempClouds.cloudPrefab.transform.localPosition.z);
@@ -564,7 +564,7 @@ public class WeatherManager : MonoBehaviour
             tempClouds.cloudPrefab.transform.localEulerAngles.z);
         CloudsProperties c = new CloudsProperties();
         c.cloud = tempClouds;
-        c.distanceToPlayer = Vector3.Distance(boatPos.position, new Vector3(tempClouds.cloudPrefab.transform.position.x, 0, tempClouds.cloudPrefab.transform.position.z));
+        c.distanceToPlayer = Vector3.Distance(boatTransform.position, new Vector3(tempClouds.cloudPrefab.transform.position.x, 0, tempClouds.cloudPrefab.transform.position.z));
         cloudsList.Add(c);
 
         tempClouds.cloudPrefab.SetActive(true);
