@@ -41,9 +41,9 @@ public class WeatherManager : MonoBehaviour
 
     private float differenceParentParticle;
 
-    private bool weatherOnAirport = false;
+    private bool weatherOnPort = false;
 
-    private WeatherType weatherAirportType;
+    private WeatherType weatherPortType;
 
     private float timeToUpdateHemisphereClouds = 10800f;
 
