@@ -17,11 +17,11 @@ public class FogColor : MonoBehaviour {
   IEnumerator UpdateColor() {
     while (true) {
       //This codes will be executed once every x seconds
-      Color cloudColor = dayTimeLightProperties.GetFogColor(
+      Color fogColor = dayTimeLightProperties.GetFogColor(
           LevelManager.Instance.gameTimeManager.GetHourOfDay(), 1f);
       ParticleSystemRenderer pr =
           this.transform.GetComponent<ParticleSystemRenderer>();
-      pr.material.SetColor("_EmisColor", cloudColor);
+      pr.material.SetColor("_EmisColor", fogColor);
       yield return new WaitForSeconds(restartCourutine);
     }
   }
