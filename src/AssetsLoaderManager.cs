@@ -51,7 +51,7 @@ public class AssetsLoaderManager : Singleton<AssetsLoaderManager> {
         }
     }
 
-    public static event PopupWasClosed onPopupWasOpened;
+    public static event PopupWasOpened onPopupWasOpened;
     public delegate void PopupWasOpened(string name);
     public static void TriggerPopupWasOpenedEvent(string name) {
         // if the event has subscribers, fire the event to notify it
