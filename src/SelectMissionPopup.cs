@@ -166,8 +166,7 @@ public class SelectMissionPopup : GenericPopup
 	
 	float CalculateDistance(Vector3 pos)
 	{
-		float distance = 0f;
-		distance = Vector3.Distance(LevelManager.Instance.GetBoatPosition(), pos);
+		float distance = Vector3.Distance(LevelManager.Instance.GetBoatPosition(), pos);
 		// The world distance is divided by 10, so 2500 world units becomes a distance of 250.
 		return distance / 10;
 	}
