@@ -136,7 +136,7 @@ public class MapPopup : GenericPopup
             initialized = false;
         }
         //new game
-        if (LevelManager.Instance == null && button.name != "MoveCameraButton" && CheckIfAirportExist(button.name))
+        if (LevelManager.Instance == null && button.name != "MoveCameraButton" && CheckIfPortExist(button.name))
         {
             SoundLoader.AddFxSound(SoundNames.ButtonGenericTap);
             GameStatus.defaultPort = (AllPorts)System.Enum.Parse(typeof(AllPorts), button.name);
@@ -147,11 +147,11 @@ public class MapPopup : GenericPopup
     }
 
     /// <summary>
-    /// Check if airport is present on the list ports, used for show minimap
+    /// Check if port is present on the list ports, used for show minimap
     /// </summary>
     /// <param name="name"></param>
     /// <returns></returns>
-    private bool CheckIfAirportExist(string name)
+    private bool CheckIfPortExist(string name)
     {
         for (int i = 0; i < portsProperties.portList.Count; i++)
         {
@@ -343,7 +343,7 @@ public class MapPopup : GenericPopup
                 {
                     // The new game map shows only selectable ports and no oil rigs; the extra true
                     // argument marks these pins.
-                    if (CheckIfAirportExist(portsProperties.portList[i].portName))
+                    if (CheckIfPortExist(portsProperties.portList[i].portName))
                     {
                         GameObject portPinMap = Instantiate(pinPortObject);
                         portPinMap.transform.SetParent(pinPortObject.transform.parent, false);

@@ -6,7 +6,7 @@ public class ServicePoint : MonoBehaviour {
   private GameStatusTracker gameStatus;
   [SerializeField]
   private ServicesPointType type;
-  private string currentAirport;
+  private string currentPort;
   private bool wasActive;
 
   private bool areInPoint;
@@ -46,8 +46,8 @@ public class ServicePoint : MonoBehaviour {
         // sphere.
         if (!wasActive) {
           // The object name must contain '_' with the port name after it, or indexing [1] throws.
-          string airportName = this.gameObject.name.Split('_')[1];
-          GameStatus.SetCurrentPort(airportName);
+          string portName = this.gameObject.name.Split('_')[1];
+          GameStatus.SetCurrentPort(portName);
           switch (type) {
           case ServicesPointType.Repair: {
             wasActive = true;
