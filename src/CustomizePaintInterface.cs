@@ -73,7 +73,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 
 		UpdatePrice ();
 		// Apply starts disabled until the player changes a color.
-		DisableButtons (false);
+		EnableApplyButton (false);
 
 		if (slotsNumber == 1) {
 			arrowLeft.SetActive (false);
@@ -123,7 +123,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	/// True enables the Apply button at full opacity; false disables it and dims its icon and texts
 	/// to half alpha.
 	/// </summary>
-	void DisableButtons (bool val) {
+	void EnableApplyButton (bool val) {
 		buyColorTextButton.interactable = val;
 
 		if (val) {
@@ -138,7 +138,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	}
 
 	void BodyColorChange (Color color) {
-		DisableButtons (true);
+		EnableApplyButton (true);
 
 		// Only the working list and preview change here; nothing is saved until Apply.
 		defaultBodyColorList [intCurrentSlot] = new CustomColor (color.r, color.g, color.b, color.a);
@@ -174,7 +174,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 		// with Apply off.
 		if (disableButtons) {
 			disableButtons = false;
-			DisableButtons (false);
+			EnableApplyButton (false);
 		}
 	}
 
@@ -313,7 +313,7 @@ public class CustomizePaintInterface : GenericInterfaceController {
 
 
 	void ApplyColorChanges() {
-		DisableButtons (false);
+		EnableApplyButton (false);
 
 		// Stores a copy, so later edits of the working list stay unsaved until the next Apply.
 		boatUpgradeVisual.bodyColor = new List<CustomColor> (defaultBodyColorList);

@@ -133,7 +133,7 @@ public class CustomizeTextInterface : GenericInterfaceController
 
         UpdatePrice();
 
-        DisableTextButtons(false);
+        ShowTextButtons(false);
 
         // Set before the listeners are added, so this first value does not fire
         // TextInputOnValueChanged.
@@ -214,7 +214,7 @@ public class CustomizeTextInterface : GenericInterfaceController
     /// </summary>
     private void TextColorChange(Color color)
     {
-        DisableColorButtons(true);
+        EnableColorButtons(true);
 
         BodyTextComponents b = bodyTextComponents.FirstOrDefault(cond => cond.textPosition == textPosition);
 
@@ -260,15 +260,15 @@ public class CustomizeTextInterface : GenericInterfaceController
         if (disableButtons)
         {
             disableButtons = false;
-            DisableColorButtons(false);
+            EnableColorButtons(false);
         }
     }
 
     /// <summary>
-    /// Despite the name, true enables the color purchase; the price, coin icon and label go half
+    /// True enables the color purchase; the price, coin icon and label go half
     /// transparent when it is disabled.
     /// </summary>
-    private void DisableColorButtons(bool val)
+    private void EnableColorButtons(bool val)
     {
         buyColorTextButton.interactable = val;
         if (val)
@@ -289,7 +289,7 @@ public class CustomizeTextInterface : GenericInterfaceController
     /// true shows the Apply and Discard text buttons; they stay hidden until an edited word differs
     /// from the working copy.
     /// </summary>
-    private void DisableTextButtons(bool val)
+    private void ShowTextButtons(bool val)
     {
         buyTextButton.gameObject.SetActive(val);
         discardTextButton.gameObject.SetActive(val);
@@ -432,7 +432,7 @@ public class CustomizeTextInterface : GenericInterfaceController
         if (newInputText != defaultTexts[intCurrentSlot])
         {
             defaultTexts[intCurrentSlot] = newInputText;
-            DisableTextButtons(true);
+            ShowTextButtons(true);
         }
     }
 
@@ -483,7 +483,7 @@ public class CustomizeTextInterface : GenericInterfaceController
         RevertTextChanges();
         RevertColorChanges();
 
-        DisableTextButtons(false);
+        ShowTextButtons(false);
 
         SetColorPickerListener(TextColorChange, defaultTextColors[intCurrentSlot]);
 
@@ -511,7 +511,7 @@ public class CustomizeTextInterface : GenericInterfaceController
             ApplyTextChanges();
             RefreshPlayerStats();
 
-            DisableTextButtons(false);
+            ShowTextButtons(false);
         }
         else
         {
@@ -554,7 +554,7 @@ public class CustomizeTextInterface : GenericInterfaceController
 
     private void ApplyColorChanges()
     {
-        DisableColorButtons(false);
+        EnableColorButtons(false);
 
         for (int i = 0; i < boatUpgradeVisual.textBody.Count; i++)
         {
@@ -576,7 +576,7 @@ public class CustomizeTextInterface : GenericInterfaceController
     {
         UpdateDefaultTexts();
 
-        DisableTextButtons(false);
+        ShowTextButtons(false);
 
         inputField.text = defaultTexts[intCurrentSlot];
     }
