@@ -31,7 +31,7 @@ public class DamageManager
     float lowLimitToCutInput = 15;
 
     string layerForRaycast = "Map";
-    float maxLife = 100;
+    float maxLife = GameStatusTracker.maxLife;
 
     /// <summary>
     /// A _life of -1 means no stored value, so the boat starts at full life (100).
@@ -39,7 +39,7 @@ public class DamageManager
     public void Initialize(float _life, float _distance)
     {
         Instance = this;
-        maxLife = 100;
+        maxLife = GameStatusTracker.maxLife;
 
         if (_life == -1)
         {

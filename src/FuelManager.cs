@@ -5,7 +5,7 @@ public class FuelManager
     #region Fields
     private float consumtionPerMinuteInIdle = 1f;
 
-    private float maxFuel = 1600f;
+    private float maxFuel = GameStatusTracker.maxFuel;
 
     private float fuelForSOS = 100f;
 
@@ -26,7 +26,7 @@ public class FuelManager
     public void Initialize(float _idleRpm, float _fuel)
     {
         Instance = this;
-        maxFuel = 1600f;
+        maxFuel = GameStatusTracker.maxFuel;
         if (_fuel == -1)
         {
             Fuel = maxFuel;
