@@ -240,16 +240,16 @@ public class BoatVisual : MonoBehaviour
     /// </summary>
     private void ColorPlaneSmallComponents(Material material)
     {
-        BodyColorComponents objectFinal = bodyColorComponents.FirstOrDefault(cond => material.name.Contains(cond.type.ToString()));
-        if (objectFinal == null)
+        BodyColorComponents colorComponents = bodyColorComponents.FirstOrDefault(cond => material.name.Contains(cond.type.ToString()));
+        if (colorComponents == null)
         {
             return;
         }
-        if (objectFinal.components.Count > 0)
+        if (colorComponents.components.Count > 0)
         {
-            for (int j = 0; j < objectFinal.components.Count; j++)
+            for (int j = 0; j < colorComponents.components.Count; j++)
             {
-                objectFinal.components[j].material.color = material.color;
+                colorComponents.components[j].material.color = material.color;
             }
         }
     }
@@ -509,17 +509,17 @@ public class BoatVisual : MonoBehaviour
         {
             // rpm is normalised against maxRpm, and reverse rpm counts by its magnitude. For
             // example, -1500 of 3000 sets smoke and wake to half their caps.
-            float _rpm = Mathf.Abs(rpm) / maxRpm;
-            SmokeEngineParticlesUpdate(_rpm);
-            mainTrailMainParticle.maxParticles = (int)(maxTrailMainParticle * _rpm);
-            mainTrailParticle.maxParticles = (int)(maxTrailParticle * _rpm);
+            float rpmFraction = Mathf.Abs(rpm) / maxRpm;
+            SmokeEngineParticlesUpdate(rpmFraction);
+            mainTrailMainParticle.maxParticles = (int)(maxTrailMainParticle * rpmFraction);
+            mainTrailParticle.maxParticles = (int)(maxTrailParticle * rpmFraction);
         }
     }
-    void SmokeEngineParticlesUpdate(float rpm)
+    void SmokeEngineParticlesUpdate(float rpmFraction)
     {
         for (int i = 0; i < smokeParticleSystem.Length; i++)
         {
-            mainSmokeParticle[i].maxParticles = (int)(maxSmokeParticle[i] * rpm);
+            mainSmokeParticle[i].maxParticles = (int)(maxSmokeParticle[i] * rpmFraction);
         }
     }
 
