@@ -30,13 +30,13 @@ public class CraneController : MonoBehaviour
     private ConfigurableJoint carligJoint;
     private HookCraneController hookCraneController;
 
-    public delegate void CargoIsInRightPlace(Transform obj);
+    public delegate void CargoIsInRightPlace(Transform cargoSpot);
     public static event CargoIsInRightPlace onCargoIsInRightPlace;
-    public static void TriggerCargoIsInRightPlaceEvent(Transform obj)
+    public static void TriggerCargoIsInRightPlaceEvent(Transform cargoSpot)
     {
         if (onCargoIsInRightPlace != null)
         {
-            onCargoIsInRightPlace(obj);
+            onCargoIsInRightPlace(cargoSpot);
         }
     }
 
@@ -144,20 +144,20 @@ public class CraneController : MonoBehaviour
         }
     }
 
-    private void CraneController_onCargoIsInRightPlace(Transform _parent)
+    private void CraneController_onCargoIsInRightPlace(Transform cargoSpot)
     {
         // Unsubscribes first so a single placement is handled once. The cargo is reparented to the
         // parent of the object that raised the event.
         onCargoIsInRightPlace -= CraneController_onCargoIsInRightPlace;
         if (loadCargoProcess)
         {
-            cargo.SetParent(_parent.parent);
+            cargo.SetParent(cargoSpot.parent);
             Debug.Log("CARGO IN LOCUL CORECT PE BARCA");
         }
         else
         {
             parkingCargoSpot.gameObject.SetActive(false);
-            cargo.SetParent(_parent.parent);
+            cargo.SetParent(cargoSpot.parent);
             Debug.Log("CARGO IN LOCUL CORECT PE PONTON");
         }
     }
