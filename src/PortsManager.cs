@@ -599,7 +599,7 @@ public class PortsManager : MonoBehaviour
     /// </summary>
     private IEnumerator Load(string path, Transform parent, SerializableTransform serializableTransform, bool async)
     {
-        GameObject obj;
+        GameObject building;
         if (async)
         {
             ResourceRequest request = Resources.LoadAsync<GameObject>(path);
@@ -608,17 +608,17 @@ public class PortsManager : MonoBehaviour
             {
                 yield return null;
             }
-            obj = Instantiate((GameObject)request.asset);
+            building = Instantiate((GameObject)request.asset);
         }
         else
         {
-            obj = Instantiate(Resources.Load<GameObject>(path));
+            building = Instantiate(Resources.Load<GameObject>(path));
         }
 
-        obj.transform.SetParent(parent);
-        obj.transform.localPosition = serializableTransform.position;
-        obj.transform.localEulerAngles = serializableTransform.rotation;
-        obj.transform.localScale = serializableTransform.scale;
-        obj.name += "_" + parent.name;
+        building.transform.SetParent(parent);
+        building.transform.localPosition = serializableTransform.position;
+        building.transform.localEulerAngles = serializableTransform.rotation;
+        building.transform.localScale = serializableTransform.scale;
+        building.name += "_" + parent.name;
     }
 }
