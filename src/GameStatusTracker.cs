@@ -607,10 +607,10 @@ public class GameStatusTracker : MonoBehaviour {
     }
 
     public void AddTimeToTimeHolder(string timeName, string time, string expireTime) {
-        TimeHolder newTimeName = new TimeHolder(timeName, time, expireTime);
+        TimeHolder newTime = new TimeHolder(timeName, time, expireTime);
         // Entries are appended without checking the name. With duplicates, lookups and deletion
         // act on the first match only.
-        savedPlayerProperties.timeHolder.Add(newTimeName);
+        savedPlayerProperties.timeHolder.Add(newTime);
         saveGameRequested = true;
     }
 
