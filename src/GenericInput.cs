@@ -117,7 +117,6 @@ public class GenericInput : IUserInput
 
     public virtual void UpdateTilt(float origin)
     {
-        ;
     }
 
     public virtual InputProperties GetUserInput()
