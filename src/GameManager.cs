@@ -383,9 +383,7 @@ public class GameTimeManager
         TimeSpan t = initialTime.Add(TimeSpan.FromSeconds(time));
         // Starts the day at hour 6 and wraps at 24, e.g. 20 elapsed hours gives 2.0. This offset
         // differs from the 7 hours used for the display string.
-        double hourOfDay = (6 + t.TotalHours) % 24;
-
-        return (float)hourOfDay;
+        return (float)((6 + t.TotalHours) % 24);
     }
 
 }
