@@ -115,12 +115,12 @@ public class DamageManager
         //for 4 directions back front left right
         for (int i = 0; i < 4; i++)
         {
-            Vector3 forward = Quaternion.AngleAxis(i * 90, Vector3.up) * boatTransform.forward;
+            Vector3 direction = Quaternion.AngleAxis(i * 90, Vector3.up) * boatTransform.forward;
 
             switch (i)
             {
                 case 0:
-                    if (Physics.Raycast(pos, forward, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
+                    if (Physics.Raycast(pos, direction, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
                     {
                         if (distanceForShallowWater >= hit.distance)
                         {
@@ -153,7 +153,7 @@ public class DamageManager
                     break;
                 case 1:
 
-                    if (Physics.Raycast(pos, forward, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
+                    if (Physics.Raycast(pos, direction, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
                     {
                         if (distanceForShallowWater >= hit.distance)
                         {
@@ -182,7 +182,7 @@ public class DamageManager
                     }
                     break;
                 case 2:
-                    if (Physics.Raycast(pos, forward, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
+                    if (Physics.Raycast(pos, direction, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
                     {
                         if (distanceForShallowWater >= hit.distance)
                         {
@@ -212,7 +212,7 @@ public class DamageManager
                     break;
 
                 case 3:
-                    if (Physics.Raycast(pos, forward, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
+                    if (Physics.Raycast(pos, direction, out hit, distance, 1 << LayerMask.NameToLayer(layerForRaycast)))
                     {
                         if (distanceForShallowWater >= hit.distance)
                         {
