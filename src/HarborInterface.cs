@@ -144,12 +144,12 @@ public class HarborInterface : GenericInterfaceController
     }
 
     // Renew the remaining time when you watch the rewarded video
-    internal void RenewTimeManager(bool val)
+    internal void RenewTimeManager(bool writeInSave)
     {
         // Uses the same timer name as CheckTimeForRewardedVideo, so it restarts the one saved
         // cooldown.
         rewardedVideoTimeManager = Singleton<GameManager>.Instance.TimeManagerWrapper.
-            CreateNewTimeManager("RewardedVideo_Time", timeToWatchRewardedVideo, ReadyToWatchRewardedVideo, val);
+            CreateNewTimeManager("RewardedVideo_Time", timeToWatchRewardedVideo, ReadyToWatchRewardedVideo, writeInSave);
 
         // The countdown label is refreshed every 0.3 s until the timer fires
         // ReadyToWatchRewardedVideo.
