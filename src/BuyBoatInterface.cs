@@ -633,10 +633,10 @@ public class BuyBoatInterface : GenericInterfaceController
 		AssetsLoader.Load(GUIInterfaceNames.HarborInterface.ToString(), LoadingType.Interface, InterfaceLoadingType.UseInterfaceAnimation);
 	}
 
-	private void NextBoat(int val)
+	private void NextBoat(int step)
 	{
 		boatNumber = currentCategorySelected.boatName.Count;
-		intCurrentBoat += val;
+		intCurrentBoat += step;
 		// Browsing wraps around both ends. With 4 boats, going right from index 3 gives 0, and
 		// going left from 0 gives 3.
 		if (intCurrentBoat >= boatNumber)

@@ -201,9 +201,9 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
 
   //// BUTTON SWITCH ACTIONS
 
-  void SwitchFlag(int val) {
+  void SwitchFlag(int step) {
     // Wraps around both ends; with 4 flags, Right from 3 goes to 0 and Left from 0 goes to 3.
-    intCurrentSlot += val;
+    intCurrentSlot += step;
 
     if (intCurrentSlot >= slotsNumber) {
       intCurrentSlot = 0;

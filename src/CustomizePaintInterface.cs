@@ -278,8 +278,8 @@ public class CustomizePaintInterface : GenericInterfaceController {
 
 	//// BUTTON SWITCH ACTIONS
 
-	void SwitchSlot(int val) {
-		intCurrentSlot += val;
+	void SwitchSlot(int step) {
+		intCurrentSlot += step;
 
 		// Wraps around; with 3 materials, Left from slot 0 goes to slot 2.
 		if (intCurrentSlot >= slotsNumber) {

@@ -461,9 +461,9 @@ public class CustomizeTextInterface : GenericInterfaceController
     /// <summary>
     /// Wraps around: with 4 slots, slot 3 plus 1 goes to 0 and slot 0 minus 1 goes to 3.
     /// </summary>
-    private void SwitchSlot(int val)
+    private void SwitchSlot(int step)
     {
-        intCurrentSlot += val;
+        intCurrentSlot += step;
 
         if (intCurrentSlot >= slotsNumber)
         {
