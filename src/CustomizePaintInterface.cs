@@ -152,11 +152,11 @@ public class CustomizePaintInterface : GenericInterfaceController {
 	/// Removes old listeners first so the picker drives only one handler, then loads the slot's
 	/// color before listening, so setting it does not count as an edit.
 	/// </summary>
-	void SetColorPickerListener(UnityEngine.Events.UnityAction<Color> functionName, CustomColor defaultColor) {
+	void SetColorPickerListener(UnityEngine.Events.UnityAction<Color> listener, CustomColor defaultColor) {
 		colorPicker.OnChange.RemoveAllListeners();
 		colorPicker.hsv = new HSV (defaultColor.r, defaultColor.g, defaultColor.b);
 		colorPicker.color = new Color (defaultColor.r, defaultColor.g, defaultColor.b, defaultColor.a);
-		colorPicker.OnChange.AddListener (functionName);
+		colorPicker.OnChange.AddListener (listener);
 
 		// The picker UI refresh and the re-disable of Apply are deferred to LateUpdate, after the
 		// picker may have fired its change event for the new value.

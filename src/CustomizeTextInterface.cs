@@ -233,14 +233,14 @@ public class CustomizeTextInterface : GenericInterfaceController
     /// taken as a user change. The flags defer the picker redraw and the re-disabling of the buy
     /// button to LateUpdate.
     /// </summary>
-    private void SetColorPickerListener(UnityAction<Color> functionName, CustomColor defaultColor)
+    private void SetColorPickerListener(UnityAction<Color> listener, CustomColor defaultColor)
     {
         colorPicker.OnChange.RemoveAllListeners();
 
         colorPicker.hsv = new HSV(defaultColor.r, defaultColor.g, defaultColor.b);
         colorPicker.color = new Color(defaultColor.r, defaultColor.g, defaultColor.b, defaultColor.a);
 
-        colorPicker.OnChange.AddListener(functionName);
+        colorPicker.OnChange.AddListener(listener);
 
         updateRequired = true;
         disableButtons = true;
