@@ -21,7 +21,7 @@ public class DockingModePopup : GenericPopup
     private Text coinValue;
 
 
-    private int videoCost = 3;
+    private int autodockingPrice = 3;
 
 
     //started by base after the prefab was instantiated
@@ -39,7 +39,7 @@ public class DockingModePopup : GenericPopup
         dockAutoText.text = TextLoaderManager.GetText(TextIds.Dock.ToString());
         dockCaptainText.text = TextLoaderManager.GetText(TextIds.Dock.ToString());
         xpBonusText.text = "+" + Singleton<XPManager>.Instance.GetDockingBonus(DockingMode.Captain) + " XP";
-        coinValue.text = videoCost.ToString("N0");
+        coinValue.text = autodockingPrice.ToString("N0");
         if (!Advertisements.Instance.IsRewardVideoAvailable())
         {
             videoButton.interactable = false;
@@ -62,9 +62,9 @@ public class DockingModePopup : GenericPopup
         }
         if (button.name == "AutodockingCoinsButton")
         {
-            if (GameStatus.TotalCredits >= videoCost)
+            if (GameStatus.TotalCredits >= autodockingPrice)
             {
-                GameStatus.TotalCredits -= videoCost;
+                GameStatus.TotalCredits -= autodockingPrice;
                 LevelManager.Instance.dockingMode = GameStatus.DockingMode = DockingMode.Autodocking;
                 ClosePopup(true);
             }
