@@ -53,7 +53,7 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
     // Must run before the preview sprite and DisableFlagButtons, which read defaultFlag and
     // flagCurrent.
     UpdateDefaultFlag ();
-    flagImage.sprite = SwitchFlagSprite (defaultFlag);
+    flagImage.sprite = GetFlagSprite (defaultFlag);
 
     UpdatePrice ();
     DisableFlagButtons ();
@@ -221,11 +221,11 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
       boatVisuals.flagRenderer [i].material.mainTexture = flagTexture;
     }
 
-    flagImage.sprite = SwitchFlagSprite (flagCurrent);
+    flagImage.sprite = GetFlagSprite (flagCurrent);
     HarborManager.Instance.MoveCameraInPosition (CameraPosition.Flag);
   }
 
-  Sprite SwitchFlagSprite(FlagsEnum flag) {
+  Sprite GetFlagSprite(FlagsEnum flag) {
     return Resources.Load<Sprite>("FlagsSprites/" + flag.ToString());
   }
 
@@ -261,7 +261,7 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
 
   void RevertFlagChanges(){
     UpdateDefaultFlag ();
-    flagImage.sprite = SwitchFlagSprite (defaultFlag);
+    flagImage.sprite = GetFlagSprite (defaultFlag);
 
     DisableFlagButtons ();
   }
