@@ -236,7 +236,7 @@ public class InGameInterface : GenericInterfaceController
         return item.button.gameObject;
     }
 
-    public Vector3 GetSpeedBoostButton()
+    public Vector3 GetSpeedBoostButtonPosition()
     {
         return speedBoostButton.transform.position;
     }

@@ -26,7 +26,7 @@ public class TutorialBuySpeedboost : GenericPopup
     {
         base.EnablePopup();
         hand.gameObject.SetActive(true);
-        hand.transform.position = LevelManager.Instance.inGameInterface.GetSpeedBoostButton();
+        hand.transform.position = LevelManager.Instance.inGameInterface.GetSpeedBoostButtonPosition();
     }
 
     public override void PerformClickActionsPopup(GameObject button, int id)

@@ -20,7 +20,7 @@ public class TutorialUseSpeedboost : GenericPopup {
         base.EnablePopup();
         hand.gameObject.SetActive(true);
         // Position is read when the popup is enabled, so the button must already be laid out.
-        hand.transform.position = LevelManager.Instance.inGameInterface.GetSpeedBoostButton();
+        hand.transform.position = LevelManager.Instance.inGameInterface.GetSpeedBoostButtonPosition();
     }
 
     public override void PerformClickActionsPopup(GameObject button, int id) {
