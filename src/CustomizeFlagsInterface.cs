@@ -53,7 +53,7 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
     // Must run before the preview sprite and DisableFlagButtons, which read defaultFlag and
     // flagCurrent.
     UpdateDefaultFlag ();
-    flagImage.sprite = SwitchFlagSprite (defaultFlag);
+    flagImage.sprite = GetFlagSprite (defaultFlag);
 
     UpdatePrice ();
     DisableFlagButtons ();
@@ -201,9 +201,9 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
 
   //// BUTTON SWITCH ACTIONS
 
-  void SwitchFlag(int val) {
+  void SwitchFlag(int step) {
     // Wraps around both ends; with 4 flags, Right from 3 goes to 0 and Left from 0 goes to 3.
-    intCurrentSlot += val;
+    intCurrentSlot += step;
 
     if (intCurrentSlot >= slotsNumber) {
       intCurrentSlot = 0;
@@ -221,11 +221,11 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
       boatVisuals.flagRenderer [i].material.mainTexture = flagTexture;
     }
 
-    flagImage.sprite = SwitchFlagSprite (flagCurrent);
+    flagImage.sprite = GetFlagSprite (flagCurrent);
     HarborManager.Instance.MoveCameraInPosition (CameraPosition.Flag);
   }
 
-  Sprite SwitchFlagSprite(FlagsEnum flag) {
+  Sprite GetFlagSprite(FlagsEnum flag) {
     return Resources.Load<Sprite>("FlagsSprites/" + flag.ToString());
   }
 
@@ -261,7 +261,7 @@ public class CustomizeFlagsInterface : GenericInterfaceController {
 
   void RevertFlagChanges(){
     UpdateDefaultFlag ();
-    flagImage.sprite = SwitchFlagSprite (defaultFlag);
+    flagImage.sprite = GetFlagSprite (defaultFlag);
 
     DisableFlagButtons ();
   }
