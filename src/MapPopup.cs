@@ -188,12 +188,11 @@ public class MapPopup : GenericPopup
 
     private void ScrollMap(Vector2 rotateCamera)
     {
-        Vector2 camMove = rotateCamera;
         Vector3 scrollRectPos = scrollRectMap.localPosition;
 
         // Input axes are swapped and negated on purpose: camera x moves the map on y and camera y
         // moves it on x, at twice the input.
-        scrollRectPos += new Vector3(-camMove.y * 2f, -camMove.x * 2f, 0.0f);
+        scrollRectPos += new Vector3(-rotateCamera.y * 2f, -rotateCamera.x * 2f, 0.0f);
         // The limit grows with zoom. At zoom 1 it equals maxWidth, and at zoom 2 it adds a quarter
         // of the viewport width, so the edges stay reachable when zoomed in.
         zoomFactorWidth = maxWidth + scrollRect.rect.width / 2f - (scrollRect.rect.width / 2f) / zoomValue;
@@ -372,24 +371,20 @@ public class MapPopup : GenericPopup
 
     private Vector3 CalculatePortMapPosition(PortSettings port)
     {
-        Vector3 resultPosition;
         // The world x and z plane maps to map x and y; world height is ignored.
         float x = port.portPosition.position.x;
         float y = port.portPosition.position.z;
-        resultPosition = new Vector3(mapXScale * x, mapYScale * y, 0.0f);
-        return resultPosition;
+        return new Vector3(mapXScale * x, mapYScale * y, 0.0f);
     }
 
     private Vector3 CalculateBoatMapPosition()
     {
-        Vector3 resultPosition;
         Vector3 boatPosition = LevelManager.Instance.GetBoatTransform().position;
         Vector3 cameraPosition = LevelManager.Instance.GetMapPosition();
         // The boat is measured relative to GetMapPosition, while ports use raw world coordinates.
         float x = boatPosition.x - cameraPosition.x;
         float y = boatPosition.z - cameraPosition.z;
-        resultPosition = new Vector3(mapXScale * x, mapYScale * y, 0.0f);
-        return resultPosition;
+        return new Vector3(mapXScale * x, mapYScale * y, 0.0f);
     }
 
     [System.Serializable]
