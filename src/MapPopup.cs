@@ -380,10 +380,10 @@ public class MapPopup : GenericPopup
     private Vector3 CalculateBoatMapPosition()
     {
         Vector3 boatPosition = LevelManager.Instance.GetBoatTransform().position;
-        Vector3 cameraPosition = LevelManager.Instance.GetMapPosition();
+        Vector3 mapPosition = LevelManager.Instance.GetMapPosition();
         // The boat is measured relative to GetMapPosition, while ports use raw world coordinates.
-        float x = boatPosition.x - cameraPosition.x;
-        float y = boatPosition.z - cameraPosition.z;
+        float x = boatPosition.x - mapPosition.x;
+        float y = boatPosition.z - mapPosition.z;
         return new Vector3(mapXScale * x, mapYScale * y, 0.0f);
     }
 
