@@ -228,22 +228,22 @@ public class SelectMissionPopup : GenericPopup
             // This loop starts where the first one stopped, so a job is never changed twice.
             while (index < GameStatus.missionInfo.Count && counter != numberOfMissionCategoriesToChange)
             {
-                int newCatPva = (int)GameStatus.missionInfo[index].category - 1;
+                int newCatPos = (int)GameStatus.missionInfo[index].category - 1;
                 if (!GameStatus.missionInfo[index].isOilRig)
                 {
-                    if (newCatPva >= categoryLenght)
-                        newCatPva = 0;           //first
-                    else if (newCatPva < 0)
-                        newCatPva = categoryLenght - 1; //last
+                    if (newCatPos >= categoryLenght)
+                        newCatPos = 0;           //first
+                    else if (newCatPos < 0)
+                        newCatPos = categoryLenght - 1; //last
 
                     GameStatus.missionInfo[index].sortOrder = 2;
-                    GameStatus.missionInfo[index].category = (BoatCategory)newCatPva;
+                    GameStatus.missionInfo[index].category = (BoatCategory)newCatPos;
                     SetCargoCapacity(GameStatus.missionInfo[index], GameStatus.missionInfo[index].category);
                     GameStatus.missionInfo[index].prize = PrizeManager.GetPrize(GameStatus.missionInfo[index].distance, true);
 
                     counter++;
                     index++;
-                    if (newCatPva == 0)
+                    if (newCatPos == 0)
                         oilRigSortOrder = 2;
                 }
                 else
