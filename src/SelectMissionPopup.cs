@@ -112,7 +112,7 @@ public class SelectMissionPopup : GenericPopup
     void CalcuteDistances()
 	{
 		// The range limit is 1000000 in the units returned by CalculateDistance.
-		float distance = 1000000;
+		float maxDistance = 1000000;
 		MissionInfo refMissionInfo;		
 
         for (int n = 0; n < portsList.Count; n++)
@@ -121,7 +121,7 @@ public class SelectMissionPopup : GenericPopup
             if (portsList[n].name.ToString() != currentPort)
             {
                 refMissionInfo.distance = CalculateDistance(portsList[n].transform.position);
-                if (refMissionInfo.distance <= distance)
+                if (refMissionInfo.distance <= maxDistance)
                 {
                     refMissionInfo.portName = portsList[n].name;
                     refMissionInfo.prize = PrizeManager.GetPrize(refMissionInfo.distance);
