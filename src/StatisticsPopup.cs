@@ -94,8 +94,7 @@ public class StatisticsPopup : GenericPopup
         TimeSpan ts = GameStatus.RealGameTime;
         // The format is days:hours:minutes:seconds, each padded to two digits; 1 day 3 h 5 min 9 s
         // shows as 01:03:05:09.
-        string runTime = string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D2}", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
-        playTimeValueText.text = runTime;
+        playTimeValueText.text = string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D2}", ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
 
         #endregion
 
