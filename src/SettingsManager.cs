@@ -252,9 +252,7 @@ public class SettingsManager : MonoBehaviour
             }
             else
             {
-                var finalWidth = deviceResolution.width * 0.75f;
-                var finalHeight = deviceResolution.height * 0.75f;
-                Screen.SetResolution((int) finalWidth, (int) finalHeight,
+                Screen.SetResolution((int) (deviceResolution.width * 0.75f), (int) (deviceResolution.height * 0.75f),
                     true);
             }
         }
