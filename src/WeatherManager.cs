@@ -52,8 +52,8 @@ public class WeatherManager : MonoBehaviour
     private bool useFog;
 
     /// <summary>
-    /// Four of six entries are ClearSky, so a random pick gives a plain cloud about two times in
-    /// three and rain otherwise.
+    /// Five of six entries are ClearSky, so a random pick gives a plain cloud about five times in
+    /// six and rain otherwise.
     /// </summary>
     WeatherType[] weatherTypeArray = new WeatherType[] { WeatherType.ClearSky, WeatherType.Rain, WeatherType.ClearSky, WeatherType.ClearSky, WeatherType.ClearSky, WeatherType.ClearSky };
 
