@@ -19,7 +19,8 @@ public class AnalyticsManager : MonoBehaviour, ICustomAnalytics {
     }
 
     public void NewProgressionEvent(LevelStatus levelStatus, string levelName) {
-        // The cast relies on LevelStatus values matching GAProgressionStatus values one to one.
+        // The cast goes by value, and GAProgressionStatus starts with Undefined, so each status
+        // arrives one lower: Start as Undefined, Complete as Start and Fail as Complete.
         GameAnalytics.NewProgressionEvent((GAProgressionStatus)levelStatus, levelName);
     }
 
