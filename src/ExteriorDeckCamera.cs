@@ -3,7 +3,8 @@ using UnityEngine;
 public class ExteriorDeckCamera : GenericCameraScript
 {
     /// <summary>
-    /// resetPress is set here, but nothing in this class reads or clears it.
+    /// Never read: this camera has no smooth reset. ResetCameraPosition sets resetPress once and
+    /// nothing here clears it.
     /// </summary>
     private float resetSpeed = 0.5f;
 
