@@ -237,8 +237,8 @@ public class BuyBoatInterface : GenericInterfaceController
 		else
 			cargoCapacityChar.circleImage.fillAmount = boatsCharacteristic.cargoCapacity / persMax;
 
-		lengthChar.valueText.text		= GeneralFunctions.GetAltitude(boatsCharacteristic.length).ToString("N0");
-		lengthChar.valueUnitText.text	= GeneralFunctions.GetAltitudeUnit();
+		lengthChar.valueText.text		= GeneralFunctions.GetLength(boatsCharacteristic.length).ToString("N0");
+		lengthChar.valueUnitText.text	= GeneralFunctions.GetLengthUnit();
 		lengthChar.circleImage.fillAmount = boatsCharacteristic.length / lengthMax;
 
 		weightChar.valueText.text		= GeneralFunctions.GetWeight(boatsCharacteristic.weight).ToString("N0");

@@ -95,12 +95,12 @@ public static class GeneralFunctions
         }
     }
 
-    public static int GetAltitude(float metres)
+    public static int GetLength(float metres)
     {
         return Metric == Metrics.Imperial ? (int)(metres * metresToFeet) : (int)metres;
     }
 
-    public static string GetAltitudeUnit()
+    public static string GetLengthUnit()
     {
         return Metric == Metrics.Imperial ? "FT" : "M";
     }
